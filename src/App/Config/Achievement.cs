@@ -120,6 +120,18 @@ namespace App.Config
             {
                 this.myVarName = varName;
             }
+            public int GetValueAtLevel(int level)
+            {
+                return this.myLevelCollectionMap.Get(level);
+            }
+            /// <summary>
+            /// Replaces the level's value; the running sum follows by the difference.
+            /// </summary>
+            public void SetLevelValue(int level, int value)
+            {
+                this.myCurrentSum += value - this.myLevelCollectionMap.Get(level);
+                this.myLevelCollectionMap.Put(level, value);
+            }
             public void SerializeVariable(JsonSerializer serializer)
             {
                 serializer.@add("varName", this.myVarName);

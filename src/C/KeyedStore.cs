@@ -1,0 +1,75 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace C
+{
+	/// <summary>
+	/// A map kept in insertion order; enumerating it yields its entries. A missing key reads as
+	/// default(V).
+	/// </summary>
+	public class KeyedStore<K, V> : IEnumerable
+	{
+		public class Entry
+		{
+			public K Key;
+			public V Value;
+		}
+
+		private readonly List<Entry> myEntries = new List<Entry>();
+		private readonly Dictionary<K, Entry> myMap = new Dictionary<K, Entry>();
+
+		public void a(K key, V value)
+		{
+			Entry entry;
+			if (myMap.TryGetValue(key, out entry))
+			{
+				entry.Value = value;
+				return;
+			}
+			entry = new Entry { Key = key, Value = value };
+			myEntries.Add(entry);
+			myMap.Add(key, entry);
+		}
+
+		public void atPut(K key, V value)
+		{
+			a(key, value);
+		}
+
+		public void put(K key, V value)
+		{
+			a(key, value);
+		}
+
+		public V B(K key)
+		{
+			Entry entry;
+			return myMap.TryGetValue(key, out entry) ? entry.Value : default(V);
+		}
+
+		public V at(K key)
+		{
+			return B(key);
+		}
+
+		public void b(K key)
+		{
+			Entry entry;
+			if (myMap.TryGetValue(key, out entry))
+			{
+				myMap.Remove(key);
+				myEntries.Remove(entry);
+			}
+		}
+
+		public bool containsKey(K key)
+		{
+			return myMap.ContainsKey(key);
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return myEntries.GetEnumerator();
+		}
+	}
+}
