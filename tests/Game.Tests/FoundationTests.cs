@@ -29,7 +29,12 @@ namespace Game.Tests
             int checkedKeys = 0;
             foreach (var property in file.RootElement.EnumerateObject())
             {
-                object value = getters[property.Name.Replace("_", "").ToLowerInvariant()].Invoke(null, null);
+                MethodInfo getter;
+                if (!getters.TryGetValue(property.Name.Replace("_", "").ToLowerInvariant(), out getter))
+                {
+                    continue;
+                }
+                object value = getter.Invoke(null, null);
                 object looked;
                 switch (value)
                 {

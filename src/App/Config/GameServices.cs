@@ -1,5 +1,6 @@
 using Core;
 using ni.events;
+using ni.game.logic;
 
 namespace App.Config
 {
@@ -11,5 +12,14 @@ namespace App.Config
         public static EventRouter eventRouter;
         public static ErrorManager errorManager;
         public static EntityEngine entityEngine;
+        public static LogicManager logicManager;
+        public static UserProfile userProfile;
+
+        private static readonly Logger[] myLoggers = { new Logger(l.error), new Logger(l.warning), new Logger(l.info) };
+
+        public static Logger B(l level)
+        {
+            return myLoggers[(int)level];
+        }
     }
 }

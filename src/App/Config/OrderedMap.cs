@@ -32,6 +32,11 @@ namespace App.Config
             return this.myValues.TryGetValue(key, out value) ? value : default(V);
         }
 
+        public IReadOnlyList<K> GetKeys()
+        {
+            return this.myKeys;
+        }
+
         public K GetKeyAt(int i)
         {
             return this.myKeys[i];

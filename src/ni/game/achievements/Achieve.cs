@@ -14,12 +14,12 @@ namespace ni.game.achievements {
 		
 		public IReadOnlyList<Str> getTargetVariableNames()
 		{
-			return myTargetValues.C();
+			return myTargetValues.GetKeys();
 		}
 
 		private Trigger myTrigger;
 
-		private readonly C.L<Str, int> myTargetValues = new C.L<Str, int>(false);
+		private readonly OrderedMap<Str, int> myTargetValues = new OrderedMap<Str, int>(false, "");
 
 		private int myId;
 		private int myLevelNum;
@@ -102,7 +102,7 @@ namespace ni.game.achievements {
 			myTrigger.setParameter(myId);
 
 			// Old targets are cleared so a reload does not add duplicate entries.
-			myTargetValues.b();
+			myTargetValues.Clear();
 
 			JsonSerializer.Array conditionsArray = triggerSerializer.getArray("conditions");
 
@@ -113,7 +113,7 @@ namespace ni.game.achievements {
 				Str name = conditionSerializer.getStr("name");
 				int targetValue = conditionSerializer.getInt("value");
 
-				myTargetValues.A(name, targetValue);
+				myTargetValues.Put(name, targetValue);
 			}
 		}
 
@@ -123,7 +123,7 @@ namespace ni.game.achievements {
 		/// </summary>
 		public void checkForCompletion()
 		{
-			o achieveData = GameServices.userProfile.C(getId());
+			Achievement achieveData = GameServices.userProfile.C(getId());
 
 			// No stored progress means nothing has been collected yet.
 			if (achieveData == null)
@@ -131,11 +131,11 @@ namespace ni.game.achievements {
 				return;
 			}
 
-			for (int i = 0; i < myTargetValues.A(); i++)
+			for (int i = 0; i < myTargetValues.Count(); i++)
 			{
-				Str variableName = myTargetValues.A(i);
+				Str variableName = myTargetValues.GetKeyAt(i);
 
-				if (achieveData.A(variableName) < myTargetValues.a(i))
+				if (achieveData.GetCurrentSum(variableName) < myTargetValues.GetValueAt(i))
 				{
 					return;
 				}

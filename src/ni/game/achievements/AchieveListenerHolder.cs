@@ -49,26 +49,26 @@ namespace ni.game.achievements {
 				return; 
 			}
 			
-			o achieveData = GameServices.userProfile.C(myAchieve.getId());
+			Achievement achieveData = GameServices.userProfile.C(myAchieve.getId());
 			
 			if (achieveData == null)
 			{
 				achieveData = initializeAchieveDataContainer(myAchieve.getId());
 			}
 		
-			int collectedValue = achieveData.A(myVarName, currentLevelNum);
+			int collectedValue = achieveData.GetValueAtLevel(myVarName, currentLevelNum);
 			
 			// Only a new maximum is stored, and the float is truncated to an int.
 			if (newValue > collectedValue)
 			{
-				achieveData.A(myVarName, currentLevelNum, (int)newValue);
+				achieveData.SetLevelValue(myVarName, currentLevelNum, (int)newValue);
 				myAchieve.checkForCompletion();
 			}
 		}
 
-		private o initializeAchieveDataContainer(int achieveId)
+		private Achievement initializeAchieveDataContainer(int achieveId)
 		{
-			o achieveData = new o(achieveId);
+			Achievement achieveData = new Achievement(achieveId);
 			GameServices.userProfile.A(achieveData);
 
 			return achieveData;

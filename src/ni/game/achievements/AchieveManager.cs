@@ -11,7 +11,7 @@ namespace ni.game.achievements {
 	/// </summary>
 	public static class AchieveManager
 	{
-		private static C.L<int, Achieve> _achievements = new C.L<int, Achieve>(false);
+		private static OrderedMap<int, Achieve> _achievements = new OrderedMap<int, Achieve>(false, "");
 		
 		private static List<AchieveListenerHolder> _holders = new List<AchieveListenerHolder>();
 
@@ -60,9 +60,9 @@ namespace ni.game.achievements {
 			
 			_holders.Clear();
 			
-			for (int i = 0; i < _achievements.A(); i++)
+			for (int i = 0; i < _achievements.Count(); i++)
 			{
-				Achieve achieve = _achievements.a(i);
+				Achieve achieve = _achievements.GetValueAt(i);
 				IReadOnlyList<Str> targetValueNames = achieve.getTargetVariableNames();
 
 				foreach (Str varName in targetValueNames)
@@ -77,7 +77,7 @@ namespace ni.game.achievements {
 		{
 			// The list is replaced rather than cleared, so earlier references returned by
 			// getAchievements keep the old list.
-			_achievements = new C.L<int, Achieve>(false);
+			_achievements = new OrderedMap<int, Achieve>(false, "");
 
 			if (AppConfig.k())
 			{
@@ -102,10 +102,10 @@ namespace ni.game.achievements {
 							
 							achieve.unSerialize(achieveSerializer);
 
-							// Collector achievements are kept only when AppConfig.V() is true.
-							if (!achieve.IsCollector || AppConfig.V())
+							// Collector achievements are kept only when AppConfig.isVersionCollector() is true.
+							if (!achieve.IsCollector || AppConfig.isVersionCollector())
 							{
-								_achievements.A(achieve.getId(), achieve);
+								_achievements.Put(achieve.getId(), achieve);
 							}
 						}
 					}
@@ -115,10 +115,10 @@ namespace ni.game.achievements {
 
 		public static int getAchievesCount()
 		{
-			return _achievements.A();
+			return _achievements.Count();
 		}
 
-		public static C.L<int, Achieve> getAchievements()
+		public static OrderedMap<int, Achieve> getAchievements()
 		{
 			return _achievements;
 		}
@@ -127,9 +127,9 @@ namespace ni.game.achievements {
 		{
 			int count = 0;
 
-			for (int i = 0; i < _achievements.A(); i++)
+			for (int i = 0; i < _achievements.Count(); i++)
 			{
-				if (_achievements.a(i).isCompleted())
+				if (_achievements.GetValueAt(i).isCompleted())
 				{
 					count++;
 				}
@@ -168,14 +168,14 @@ namespace ni.game.achievements {
 
 		public static float getCollectedVarValueForAchieve(int achieveId, Str varName)
 		{
-			o dataContainer = GameServices.userProfile.C(achieveId);
+			Achievement dataContainer = GameServices.userProfile.C(achieveId);
 
 			if (dataContainer == null)
 			{
 				return 0;
 			}
 
-			return dataContainer.A(varName);
+			return dataContainer.GetCurrentSum(varName);
 		}
 
 		public static bool IsListening = false;

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ni.game.based
+{
+	/// <summary>
+	/// The root of the game's scene objects.
+	/// </summary>
+	public class BaseObject : MonoBehaviour
+	{
+	}
+}
