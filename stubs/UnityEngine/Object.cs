@@ -3,6 +3,25 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		private string myName;
+
+		public virtual string name
+		{
+			get { return myName; }
+			set { myName = value; }
+		}
+
+		/// <summary>
+		/// Destroying a game object takes it out of the scene.
+		/// </summary>
+		public static void Destroy(Object obj)
+		{
+			GameObject gameObject = obj as GameObject;
+			if (gameObject != null)
+			{
+				gameObject.transform.parent = null;
+				gameObject.SetActive(false);
+			}
+		}
 	}
 }

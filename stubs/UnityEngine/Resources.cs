@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.Resources and TextAsset: assets are read from the
-// Assets/Resources folder copied beside the program.
+// Stand-in for Unity's UnityEngine.Resources and TextAsset: text assets are read from the
+// Assets/Resources folder copied beside the program; there is no other art.
 using System;
 using System.IO;
 
@@ -25,6 +25,24 @@ namespace UnityEngine
 				return null;
 			}
 			return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) } as T;
+		}
+
+		private static Font myArial;
+
+		/// <summary>
+		/// The engine's built-in Arial font, a blank placeholder here; null for anything else.
+		/// </summary>
+		public static Object GetBuiltinResource(Type type, string path)
+		{
+			if (type != typeof(Font) || path != "Arial.ttf")
+			{
+				return null;
+			}
+			if (myArial == null)
+			{
+				myArial = new Font { name = "Arial" };
+			}
+			return myArial;
 		}
 
 		private static string findFile(string path)

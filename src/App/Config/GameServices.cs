@@ -1,6 +1,7 @@
 using Core;
 using ni.events;
 using ni.game.logic;
+using ni.ui;
 
 namespace App.Config
 {
@@ -14,6 +15,9 @@ namespace App.Config
         public static EntityEngine entityEngine;
         public static LogicManager logicManager;
         public static UserProfile userProfile;
+        public static WindowManager windowManager;
+        public static AudioManager audioManager;
+        public static ResourceManager resourceManager;
 
         private static readonly Logger[] myLoggers = { new Logger(l.error), new Logger(l.warning), new Logger(l.info) };
 

@@ -13,7 +13,7 @@ namespace App.Windows
 
             // Played as soon as the window is created, before its button is wired or the event is
             // raised.
-            GameServices.audioManager.A("flying scrolls", false, 8, false);
+            GameServices.audioManager.playSFXSound("flying scrolls", false, 8, false);
 
             NIButton nibutton = this.getChildByName<NIButton>("OK_btn");
             // If the layout has no child named OK_btn, no close handler is attached, and nothing
@@ -31,7 +31,7 @@ namespace App.Windows
         private void button_onClick(NIButtonBase button)
         {
             // Played before destroy, while this object still exists.
-            GameServices.audioManager.A("flying scrolls_1", false, 8, false);
+            GameServices.audioManager.playSFXSound("flying scrolls_1", false, 8, false);
 
             this.destroy();
         }

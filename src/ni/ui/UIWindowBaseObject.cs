@@ -1,0 +1,59 @@
+using ni.events;
+using ni.game.based;
+using ni.utils.str;
+
+namespace ni.ui
+{
+	public enum WindowType
+	{
+		HUD,
+		Popup,
+		System,
+		SystemTop,
+		SystemTopNoModal
+	}
+
+	/// <summary>
+	/// Makes the tween that shows a window; null means the window shows at once.
+	/// </summary>
+	public delegate object TweenFabric(BaseObject window);
+
+	public class UIWindowLoadedEvent : AbstractEvent
+	{
+		public Str windowPath;
+		public UIWindowBaseObject windowObject;
+
+		public UIWindowLoadedEvent(Str windowPath, UIWindowBaseObject windowObject)
+		{
+			this.windowPath = windowPath;
+			this.windowObject = windowObject;
+		}
+	}
+
+	/// <summary>
+	/// A window opened by the window manager from its layout.
+	/// </summary>
+	public class UIWindowBaseObject : BaseObject
+	{
+		public Str myWindowPath;
+		public WindowType myWindowType;
+		public bool isShowingNow;
+
+		public void show()
+		{
+			showNow();
+		}
+
+		public void showNow()
+		{
+			setActive(true);
+			isShowingNow = true;
+		}
+
+		public void hideNow()
+		{
+			setActive(false);
+			isShowingNow = false;
+		}
+	}
+}
