@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using E;
 
 namespace Core
 {
@@ -36,6 +37,14 @@ namespace Core
 		public void removeEntity(EntityBase entity)
 		{
 			myOperations.RemoveEntity(entity);
+		}
+
+		/// <summary>
+		/// A new component of type T, keyed by the index that T declares.
+		/// </summary>
+		public object createComponent<T>() where T : new()
+		{
+			return new ComponentKey((int)typeof(T).GetField("index").GetValue(null), new T());
 		}
 
 		public void update()

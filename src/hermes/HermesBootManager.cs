@@ -34,6 +34,7 @@ using ni.utils.debug;
 using ni.utils.material;
 using ni.camera;
 using App.Config;
+using Events;
 using Core;
 using Support;
 using C;

@@ -51,3 +51,11 @@ namespace UnityEngine
 		BoldAndItalic
 	}
 }
+
+namespace UnityEngine
+{
+	public class MeshFilter : Component
+	{
+		public Mesh mesh;
+	}
+}

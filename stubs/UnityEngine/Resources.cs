@@ -15,14 +15,24 @@ namespace UnityEngine
 		public static string root = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 
 		/// <summary>
-		/// A text asset by its path without extension; null when there is none.
+		/// A text asset by its path without extension, or a prefab placeholder: a game object
+		/// with the engine components that its file names, one a line. Null when there is none.
 		/// </summary>
 		public static T Load<T>(string path) where T : Object
 		{
 			string file = findFile(path);
-			if (file == null || typeof(T) != typeof(TextAsset))
+			if (file == null)
 			{
 				return null;
+			}
+			if (typeof(T) == typeof(GameObject))
+			{
+				GameObject prefab = new GameObject(Path.GetFileName(path));
+				foreach (string line in File.ReadAllLines(file))
+				{
+					prefab.AddComponent(Type.GetType("UnityEngine." + line.Trim()));
+				}
+				return prefab as T;
 			}
 			return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) } as T;
 		}

@@ -36,6 +36,11 @@ namespace UnityEngine
 			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		}
 
+		public static Vector3 operator *(Vector3 a, float f)
+		{
+			return new Vector3(a.x * f, a.y * f, a.z * f);
+		}
+
 		public static Vector3 Cross(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);

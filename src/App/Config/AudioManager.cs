@@ -3,11 +3,31 @@ using System.Collections.Generic;
 namespace App.Config
 {
     /// <summary>
-    /// Plays the game's sounds; it keeps the names of the sounds played, in order.
+    /// Plays the game's sounds; it keeps the names of the sounds played, in order, and whether
+    /// music plays.
     /// </summary>
     public class AudioManager
     {
         private readonly List<string> myPlayedSounds = new List<string>();
+        private bool myIsMusicPlaying = true;
+
+        public bool isMusicPlaying()
+        {
+            return this.myIsMusicPlaying;
+        }
+
+        public void stopMusic(bool flag)
+        {
+            this.myIsMusicPlaying = false;
+        }
+
+        /// <summary>
+        /// Stops every sound and the music.
+        /// </summary>
+        public void clearAllAudio()
+        {
+            this.myIsMusicPlaying = false;
+        }
 
         public void playSFXSound(string soundName, bool loop, int arg3, bool arg4)
         {

@@ -229,7 +229,7 @@ namespace hermes.ui
         {
             // Localized text is formatted with the player name as {0}, so a literal brace in the
             // text must be escaped or Format throws.
-            myDialogText.setTextAsIs(string.Format(GameServices.locale.get(text), GameServices.userProfile.getName()));
+            myDialogText.setTextAsIs(string.Format(GameServices.locale.get(text), GameServices.userProfile.getUserName()));
             // Any running slide is stopped first so two tweens never fight over the box position.
             destroyTextBoxTween();
 
@@ -250,7 +250,7 @@ namespace hermes.ui
         //======================================================================
         public void setRightCharacterText(string text, bool useTween)
         {
-            myDialogText.setTextAsIs(string.Format(GameServices.locale.get(text), GameServices.userProfile.getName()));
+            myDialogText.setTextAsIs(string.Format(GameServices.locale.get(text), GameServices.userProfile.getUserName()));
             destroyTextBoxTween();
 
             if (useTween) {

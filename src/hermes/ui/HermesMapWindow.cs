@@ -444,7 +444,7 @@ namespace hermes.ui
         protected override void setStars(NIButtonBaseMesh button, int levelNum)
         {
             // Star count is stored per level pack; it selects the frame of the stars icon.
-            int starsCount = GameServices.userProfile.getInt(GameServices.getLevelsPack() + "_STARS_LEVEL_" + levelNum);
+            int starsCount = GameServices.userProfile.getIntValue(GameServices.getLevelsPack() + "_STARS_LEVEL_" + levelNum);
 
             MeshAnimatorObject starsObj = button.getChildByName<MeshAnimatorObject>("starsIcon");
             if (starsObj != null)

@@ -106,6 +106,11 @@ namespace ni.serialization
 			return myObject.ContainsKey(key);
 		}
 
+		public void remove(string key)
+		{
+			myObject.Remove(key);
+		}
+
 		public void add(string key, Str value)
 		{
 			myObject[key] = value == null ? null : value.String;

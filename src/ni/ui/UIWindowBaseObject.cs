@@ -39,6 +39,36 @@ namespace ni.ui
 		public WindowType myWindowType;
 		public bool isShowingNow;
 
+		/// <summary>
+		/// A "Close_btn" in the layout closes the window.
+		/// </summary>
+		protected override void onCreated()
+		{
+			base.onCreated();
+			listenEvents<c.ScreenSizeChangedEvent>(onChangeScreenSize);
+			ni.game.based.ui.NIButtonBase close = getChildByName<ni.game.based.ui.NIButtonBase>("Close_btn");
+			if (close != null)
+			{
+				close.addListener(button => destroy());
+			}
+		}
+
+		protected virtual void onChangeScreenSize(c.ScreenSizeChangedEvent evt)
+		{
+		}
+
+		/// <summary>
+		/// Runs once a frame while the window is open.
+		/// </summary>
+		public void update()
+		{
+			onUpdateEvent();
+		}
+
+		protected virtual void onUpdateEvent()
+		{
+		}
+
 		public void show()
 		{
 			showNow();

@@ -65,6 +65,17 @@ namespace ni.ui
 			return window;
 		}
 
+		/// <summary>
+		/// A control made by name, for its owner to place.
+		/// </summary>
+		public T createAsControl<T>(string name) where T : BaseObject
+		{
+			T control = (T)BaseObject.allocObject(typeof(T));
+			control.name = name;
+			control.notifyCreated();
+			return control;
+		}
+
 		public BaseObject createFogScreen(WindowType type)
 		{
 			BaseObject fog = BaseObject.createObject<BaseObject>();

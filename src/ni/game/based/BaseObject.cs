@@ -14,6 +14,31 @@ namespace ni.game.based
 	{
 		private readonly Hook myDestroyHandlers = new Hook();
 		private bool myIsAlive = true;
+		private E.TransformDataComponent myTransformDataComponent;
+
+		public RendererHolder rendererHolder;
+
+		public Transform _sys_transform
+		{
+			get { return transform; }
+		}
+
+		public E.TransformDataComponent TransformDataComponent
+		{
+			get
+			{
+				if (myTransformDataComponent == null)
+				{
+					myTransformDataComponent = new E.TransformDataComponent(transform);
+				}
+				return myTransformDataComponent;
+			}
+		}
+
+		public void initializeRendererHolder()
+		{
+			rendererHolder = new RendererHolder();
+		}
 
 		/// <summary>
 		/// Creates the object on a new game object and calls its onCreated.

@@ -62,6 +62,20 @@ namespace ni.game.logic
 			return myTags.TryGetValue(name, out res) && res == tag;
 		}
 
+		/// <summary>
+		/// Puts the variables of the tag back to their default values.
+		/// </summary>
+		public void resetTaggedVariables(Str tag)
+		{
+			foreach (var pair in myTags)
+			{
+				if (pair.Value == tag)
+				{
+					myVariables[pair.Key].setValue(myVariables[pair.Key].getDefaultValue());
+				}
+			}
+		}
+
 		public void setVariableValue(Str name, int value)
 		{
 			getVariable(name).setValue(value);

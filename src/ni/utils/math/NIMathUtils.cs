@@ -17,6 +17,14 @@ namespace ni.utils.math
 			return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
 		}
 
+		/// <summary>
+		/// Drops all but two digits after the point.
+		/// </summary>
+		public static float truncate2digits(float value)
+		{
+			return (float)System.Math.Truncate(value * 100) / 100;
+		}
+
 		public static int ParseToInt(string s)
 		{
 			return int.Parse(s, NumberStyles.Integer, CultureInfo.InvariantCulture);

@@ -6,6 +6,19 @@ namespace ni.utils.str
 	public static class StringUtils
 	{
 		/// <summary>
+		/// Digits in groups of three: 20000 gives "20 000".
+		/// </summary>
+		public static string formatInt(int value)
+		{
+			return value.ToString("#,0", new NumberFormatInfo { NumberGroupSeparator = " " });
+		}
+
+		public static string formatAsInt(int value)
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
 		/// "#RRGGBB" or "#RRGGBBAA"; no text gives white.
 		/// </summary>
 		public static Color fromHex(string hex)

@@ -26,6 +26,11 @@ namespace ni.game.based.ui
 			return myIsEnabled;
 		}
 
+		public virtual void setEnabled(bool enabled)
+		{
+			myIsEnabled = enabled;
+		}
+
 		public void press()
 		{
 			if (!myIsEnabled)

@@ -1,0 +1,57 @@
+using ni.game.based;
+using ni.utils.str;
+
+namespace ni.animation.mesh
+{
+	public enum SequenceSwitchType
+	{
+		Normal,
+		Immediate
+	}
+
+	/// <summary>
+	/// Shows a frame of a mesh animation; it may be darkened.
+	/// </summary>
+	public class MeshAnimator : BaseObject
+	{
+		public Str myMeshName = Str.Empty;
+		public int myFrame;
+		public bool myIsDarken;
+
+		protected override void onCreated()
+		{
+			base.onCreated();
+			initializeRendererHolder();
+		}
+
+		public void setDarken(bool darken, bool flag2)
+		{
+			myIsDarken = darken;
+		}
+	}
+
+	/// <summary>
+	/// A scene object drawn by its own mesh animator.
+	/// </summary>
+	public class MeshAnimatorObject : BaseObject
+	{
+		public MeshAnimator myMeshAnimator;
+
+		protected override void onCreated()
+		{
+			base.onCreated();
+			myMeshAnimator = createObject<MeshAnimator>();
+			addChild(myMeshAnimator, new UnityEngine.Vector3(0, 0, 0));
+		}
+
+		public void setMesh(Str resName)
+		{
+			myMeshAnimator.myMeshName = resName;
+		}
+
+		public void setFrame(int frame)
+		{
+			myMeshAnimator.myFrame = frame;
+		}
+	}
+}

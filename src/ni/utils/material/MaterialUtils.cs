@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ni.utils.material
+{
+	public static class MaterialUtils
+	{
+		public static Shader shaderHSBA = new Shader { name = "HSBA" };
+	}
+}
