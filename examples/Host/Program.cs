@@ -1,0 +1,100 @@
+// Does Unity's part, and no more: creates the boot object, starts it, runs its frames with a
+// fixed time step and delivers the player's clicks. Each argument names a button in the open
+// windows, pressed in turn once the game is idle. It prints each window and level that opens,
+// then the screen: the open windows with their buttons and texts.
+using System;
+using System.Linq;
+using App.Config;
+using hermes;
+using ni.game.based;
+using ni.game.based.text;
+using ni.game.based.ui;
+using ni.game.logic.events;
+using ni.ui;
+using UnityEngine;
+
+public static class Program
+{
+    private const float FRAME_SECONDS = 0.1f;
+    private const int MAX_FRAMES_TO_IDLE = 600;
+
+    public static int Main(string[] args)
+    {
+        HermesBootManager boot = new GameObject("Boot").AddComponent<HermesBootManager>();
+        boot.Start();
+        foreach (UIWindowBaseObject window in GameServices.windowManager.getWindows().Where(w => w.isActive()))
+        {
+            Console.WriteLine("window opened: " + window.name);
+        }
+        GameServices.eventRouter.registerListener<UIWindowLoadedEvent>(evt => Console.WriteLine("window opened: " + evt.windowObject.name));
+        GameServices.eventRouter.registerListener<LevelLoadedEvent>(evt => Console.WriteLine("level loaded: " + evt.myLevel.name + " (" + evt.myLevel.GetType().Name + ")"));
+        runUntilIdle(boot);
+
+        foreach (string buttonName in args)
+        {
+            NIButtonBase button = findButton(buttonName);
+            if (button == null)
+            {
+                Console.WriteLine("no button " + buttonName + " on the screen");
+                printScreen();
+                return 1;
+            }
+            Console.WriteLine("press " + buttonName);
+            button.press();
+            runUntilIdle(boot);
+        }
+        printScreen();
+        return 0;
+    }
+
+    private static void runUntilIdle(HermesBootManager boot)
+    {
+        for (int i = 0; i < MAX_FRAMES_TO_IDLE; i++)
+        {
+            Time.advance(FRAME_SECONDS);
+            boot.Update();
+            if (GameServices.jobProcessor.getJobs().Count == 0 && GameServices.gameplayProcessor.getJobs().Count == 0)
+            {
+                return;
+            }
+        }
+    }
+
+    private static NIButtonBase findButton(string name)
+    {
+        foreach (UIWindowBaseObject window in GameServices.windowManager.getWindows().Where(w => w.isActive()).Reverse())
+        {
+            NIButtonBase button = window.getChildByName<NIButtonBase>(name);
+            if (button != null)
+            {
+                return button;
+            }
+        }
+        return null;
+    }
+
+    private static void printScreen()
+    {
+        LevelObject level = GameServices.levelManager.getLevel();
+        if (level != null)
+        {
+            Console.WriteLine("level " + level.getLevelNum() + " (" + level.GetType().Name + ")" + (HermesBootManager.myLevelMainUIWindow.isActive() ? ", level UI shown" : ""));
+        }
+        foreach (UIWindowBaseObject window in GameServices.windowManager.getWindows().Where(w => w.isActive()))
+        {
+            Console.WriteLine("[" + window.name + "]");
+            window.forEachChildren<BaseObject>(child =>
+            {
+                if (child is NIButtonBase button)
+                {
+                    Console.WriteLine("  button " + child.name + (button.isEnabled() ? "" : " (disabled)") + (button.myAction == null ? "" : " -> " + button.myAction));
+                }
+                else if (child is TextObjectTMP text && child.isActiveDeeply())
+                {
+                    Console.WriteLine("  text " + child.name + ": " + text.getText());
+                }
+                return true;
+            });
+        }
+    }
+}
