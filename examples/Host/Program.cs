@@ -1,7 +1,8 @@
 // Does Unity's part, and no more: creates the boot object, starts it, runs its frames with a
 // fixed time step and delivers the player's clicks. Each argument names a button in the open
 // windows, pressed in turn once the game is idle. It prints each window and level that opens,
-// then the screen: the open windows with their buttons and texts.
+// then the screen: the open windows with their buttons and texts. At the end it quits the game
+// as the engine would.
 using System;
 using System.Linq;
 using App.Config;
@@ -37,6 +38,7 @@ public static class Program
             {
                 Console.WriteLine("no button " + buttonName + " on the screen");
                 printScreen();
+                boot.OnApplicationQuit();
                 return 1;
             }
             Console.WriteLine("press " + buttonName);
@@ -44,6 +46,7 @@ public static class Program
             runUntilIdle(boot);
         }
         printScreen();
+        boot.OnApplicationQuit();
         return 0;
     }
 

@@ -95,6 +95,14 @@ namespace ni.core
 			}
 		}
 
+		/// <summary>
+		/// The engine's last call: the profile is saved.
+		/// </summary>
+		public virtual void OnApplicationQuit()
+		{
+			GameServices.userProfile.save(false);
+		}
+
 		protected void addLoadingJob(Action job)
 		{
 			myLoadingJobs.Add(job);

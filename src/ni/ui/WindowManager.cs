@@ -13,7 +13,7 @@ namespace ni.ui
 	/// <summary>
 	/// Opens windows by path: the window class comes from the fabric registered for the path, or
 	/// from the caller; its children come from the layout file at that path, each a scene object
-	/// class by name with its own name, position, action and children.
+	/// class by name with its own name, position, text, action and children.
 	/// </summary>
 	public class WindowManager
 	{
@@ -105,6 +105,11 @@ namespace ni.ui
 				child.name = item.getString("name");
 				parent.addChild(child, new Vector3(item.getFloat("x"), item.getFloat("y"), item.getFloat("z")));
 				child.setActive(item.getBool("active", true));
+				ni.game.based.text.TextObjectTMP text = child as ni.game.based.text.TextObjectTMP;
+				if (text != null)
+				{
+					text.setText(item.getString("text", string.Empty), string.Empty);
+				}
 				NIButtonBase button = child as NIButtonBase;
 				if (button != null)
 				{
