@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Core;
+using ni.game.logic;
 using ni.serialization;
 using ni.utils.str;
 using UnityEngine;
@@ -10,12 +11,14 @@ namespace App.Config
     /// <summary>
     /// The players' saved data: for each player, named values (int, float, bool, string) and
     /// achievement records, kept as JSON in userProfile.json under Application.persistentDataPath.
-    /// The values and records read and written are the current player's.
+    /// The values and records read and written are the current player's, who also keeps the game
+    /// time they played.
     /// </summary>
     public class UserProfile
     {
         private const string FILE_NAME = "userProfile.json";
         private const string DEFAULT_PLAYER_NAME = "Player";
+        private const string TOTAL_GAME_TIME = "TOTAL_GAME_TIME";
 
         private class Player
         {
@@ -86,6 +89,7 @@ namespace App.Config
 
         public void save(bool flag)
         {
+            this.setFloat(TOTAL_GAME_TIME, GameTimer.getTotalGameTime(false));
             JsonSerializer json = new JsonSerializer();
             json.add("lastPlayer", this.myLastPlayerName);
             JsonSerializer.Array players = json.addArray("players", null);
@@ -142,10 +146,15 @@ namespace App.Config
             return index;
         }
 
+        /// <summary>
+        /// Each player keeps the game time they played.
+        /// </summary>
         public void setCurrentPlayer(int index)
         {
+            this.setFloat(TOTAL_GAME_TIME, GameTimer.getTotalGameTime(false));
             this.myCurrentPlayer = this.myPlayers[index];
             this.myLastPlayerName = this.myCurrentPlayer.name;
+            GameTimer.setTotalGameTime(this.getFloat(TOTAL_GAME_TIME, 0));
         }
 
         public bool hasValue(string key)
