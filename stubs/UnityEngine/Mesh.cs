@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mesh, Font and FontStyle: the host engine is not on this machine.
+// Stand-in for Unity's Mesh, MeshFilter, Font and FontStyle: the host engine is not on this machine.
 namespace UnityEngine
 {
 	public class Mesh : Object

@@ -26,12 +26,6 @@ namespace Game.Tests
             return GameServices.logicManager.getVariable(Str.create(name));
         }
 
-        private static void fire(HermesBootManager boot, string action)
-        {
-            GameServices.eventRouter.fireEvent(new ActionEvent(action, null));
-            GameRun.frames(boot, 1);
-        }
-
         private static GameObjectDescriptor entity(string name)
         {
             return GameServices.gameObjectDescriptorManager.getEntities().First(e => e.getName() == Str.create(name));
@@ -47,7 +41,7 @@ namespace Game.Tests
         {
             var boot = GameRun.boot();
             var win = GameRun.window<LevelWinPopup>("LevelWinPopup") ?? (LevelWinPopup)GameServices.getPersistentObjects().First(o => o is LevelWinPopup);
-            fire(boot, "PLAY_LEVEL_3");
+            GameRun.fire(boot, "PLAY_LEVEL_3");
             GameRun.frames(boot, 13, 10f);
             variable("faithingods").setValue(50);
             variable("hiddenObjects").setValue(2);
@@ -82,7 +76,7 @@ namespace Game.Tests
             Assert.Equal(120, profile("_GLOBAL_FAITH_IN_GODS"));
 
             int sounds = GameServices.audioManager.getPlayedSounds().Count;
-            fire(boot, "GOTO_MENU");
+            GameRun.fire(boot, "GOTO_MENU");
             GameRun.frames(boot, 100);
             Assert.False(win.isActive());
             Assert.Equal(sounds, GameServices.audioManager.getPlayedSounds().Count);
@@ -112,7 +106,7 @@ namespace Game.Tests
             GameplayCoefficientsManager.reset();
             GameplayCoefficientsManager.applyModifier("speed", Str.create("worker"), 2f);
             GameplayCoefficientsManager.applyModifier("workTime", Str.create("zeus"), 3f);
-            fire(boot, "PLAY_LEVEL_1");
+            GameRun.fire(boot, "PLAY_LEVEL_1");
             float run(string name) => entity(name).getComponent<RunSpeedComponent>(RunSpeedComponent.index).getValue();
             float job(string name) => entity(name).getComponent<JobSpeedComponent>(JobSpeedComponent.index).myJobSpeedCoeff();
 
@@ -137,7 +131,7 @@ namespace Game.Tests
         {
             var boot = GameRun.boot();
             GameplayCoefficientsManager.reset();
-            fire(boot, "PLAY_LEVEL_1");
+            GameRun.fire(boot, "PLAY_LEVEL_1");
             var farm = entity("farm");
             var work = (ActorWorkFeature)farm.getFeature(SystemStrings.str_actorWork);
             List<CalcVarBase> costs = work.getCosts();

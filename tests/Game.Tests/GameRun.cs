@@ -36,6 +36,15 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Fires an action as a button would, then runs a frame.
+        /// </summary>
+        public static void fire(HermesBootManager boot, string action)
+        {
+            GameServices.eventRouter.fireEvent(new ni.game.gameresources.events.ActionEvent(action, null));
+            frames(boot, 1);
+        }
+
         public static T window<T>(string name) where T : UIWindowBaseObject
         {
             return (T)GameServices.windowManager.getWindows().LastOrDefault(w => w.name == name && w.isActive());

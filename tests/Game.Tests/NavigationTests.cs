@@ -16,12 +16,6 @@ namespace Game.Tests
 {
     public class NavigationTests
     {
-        private static void fire(HermesBootManager boot, string action)
-        {
-            GameServices.eventRouter.fireEvent(new ActionEvent(action, null));
-            GameRun.frames(boot, 1);
-        }
-
         private static string screen()
         {
             return GameServices.levelManager.getWindow().name;
@@ -46,28 +40,28 @@ namespace Game.Tests
 
             GameRun.press(boot, "Menu_btn");
             Assert.Equal("mainMenuStandard", screen());
-            fire(boot, "GOTO_MAP_FROM_LOBBY");
+            GameRun.fire(boot, "GOTO_MAP_FROM_LOBBY");
             Assert.Equal("map", screen());
 
-            fire(boot, "GOTO_EXTRA_MAP");
+            GameRun.fire(boot, "GOTO_EXTRA_MAP");
             Assert.Equal("Data/Windows/mapExtra", lastMap());
             GameRun.press(boot, "NextButton");
             Assert.Equal("mapExtra", screen());
-            fire(boot, "GOTO_DEBUG_MAP");
+            GameRun.fire(boot, "GOTO_DEBUG_MAP");
             Assert.Equal("debugMap", screen());
-            fire(boot, "GOTO_EXTRA_MAP_FROM_LOBBY");
-            fire(boot, "GOTO_MENU");
-            fire(boot, "RETURN_TO_MAP");
+            GameRun.fire(boot, "GOTO_EXTRA_MAP_FROM_LOBBY");
+            GameRun.fire(boot, "GOTO_MENU");
+            GameRun.fire(boot, "RETURN_TO_MAP");
             Assert.Equal("mapExtra", screen());
 
-            fire(boot, "GOTO_ACHIEVES");
+            GameRun.fire(boot, "GOTO_ACHIEVES");
             var achieves = GameRun.window<AchievesWindow>("achieves");
             GameRun.press(boot, "Close_btn");
             Assert.False(achieves.isAlive());
-            fire(boot, "GOTO_COLLECTIBLE_WINDOW");
-            fire(boot, "GOTO_AUTHORS");
-            fire(boot, "EXTRA_WINDOW");
-            fire(boot, "CHANGE_PLAYER");
+            GameRun.fire(boot, "GOTO_COLLECTIBLE_WINDOW");
+            GameRun.fire(boot, "GOTO_AUTHORS");
+            GameRun.fire(boot, "EXTRA_WINDOW");
+            GameRun.fire(boot, "CHANGE_PLAYER");
             Assert.NotNull(GameRun.window<MapCollectiblesWindow>("collectibles"));
             Assert.NotNull(GameRun.window<AuthorsWindow>("authors"));
             Assert.NotNull(GameRun.window<ExtraBoxWindow>("ExtraBox"));
@@ -96,24 +90,24 @@ namespace Game.Tests
         public void PlayingLevelsLoadsTheirClassesAndShowsTheLevelUI()
         {
             var boot = GameRun.boot();
-            fire(boot, "PLAY_LEVEL_3");
+            GameRun.fire(boot, "PLAY_LEVEL_3");
             LevelObject level = LevelObject.getLevelObject();
             Assert.IsType<HermesLevel>(level);
             Assert.Equal(3, level.getLevelNum());
             Assert.True(HermesBootManager.myLevelMainUIWindow.isActive());
             Assert.Equal(3, AchieveManager.CurrentLevelNum);
 
-            fire(boot, "PLAY_NEXT_LEVEL");
+            GameRun.fire(boot, "PLAY_NEXT_LEVEL");
             Assert.False(level.isAlive());
             Assert.Equal(4, LevelObject.getLevelObject().getLevelNum());
-            fire(boot, "PLAY_LEVEL_101");
+            GameRun.fire(boot, "PLAY_LEVEL_101");
             Assert.IsType<OlympicVillageLevel>(LevelObject.getLevelObject());
             level = LevelObject.getLevelObject();
-            fire(boot, "REPLAY_LEVEL");
+            GameRun.fire(boot, "REPLAY_LEVEL");
             Assert.NotSame(level, LevelObject.getLevelObject());
             Assert.Equal(101, LevelObject.getLevelObject().getLevelNum());
 
-            fire(boot, "GOTO_MENU");
+            GameRun.fire(boot, "GOTO_MENU");
             Assert.Null(LevelObject.getLevelObject());
             Assert.False(HermesBootManager.myLevelMainUIWindow.isActive());
             Assert.False(AchieveManager.IsListening);

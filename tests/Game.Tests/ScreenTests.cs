@@ -23,16 +23,10 @@ namespace Game.Tests
 {
     public class ScreenTests
     {
-        private static void fire(HermesBootManager boot, string action)
-        {
-            GameServices.eventRouter.fireEvent(new ActionEvent(action, null));
-            GameRun.frames(boot, 1);
-        }
-
         private static HermesMapWindow openMap(HermesBootManager boot)
         {
             GameServices.userProfile.setBoolValue("MAP_COMICS_PLAYED", true);
-            fire(boot, "GOTO_MAP");
+            GameRun.fire(boot, "GOTO_MAP");
             return (HermesMapWindow)GameServices.levelManager.getWindow();
         }
 
@@ -102,7 +96,7 @@ namespace Game.Tests
                 flags.add("cheatAdLevelUnlock", false);
             }
             GameServices.userProfile.setBoolValue("EXTRA_MAP_COMICS_PLAYED", true);
-            fire(boot, "GOTO_EXTRA_MAP");
+            GameRun.fire(boot, "GOTO_EXTRA_MAP");
             var extra = GameServices.levelManager.getWindow();
             Assert.False(extra.getChildByName<NIButtonMesh>("PlayLevelButton102").isEnabled());
             Assert.True(extra.getChildByName<NIButtonMesh>("OlympicVillageButton").isEnabled());
@@ -112,7 +106,7 @@ namespace Game.Tests
         public void LevelInfoPopupTellsWhatABuildingProvides()
         {
             var boot = GameRun.boot();
-            fire(boot, "PLAY_LEVEL_1");
+            GameRun.fire(boot, "PLAY_LEVEL_1");
             var popup = boot.createLevelInfoPopup();
             string shown()
             {
@@ -137,7 +131,7 @@ namespace Game.Tests
         public void PauseMenuOpensOnlyWhenNothingBlocksIt()
         {
             var boot = GameRun.boot();
-            fire(boot, "PLAY_LEVEL_2");
+            GameRun.fire(boot, "PLAY_LEVEL_2");
             Assert.True(boot.openPauseMenu());
             Assert.False(ManuscriptEngine.isEnabledScriptsForType(SystemStrings.str_tutorial));
             Assert.False(boot.openPauseMenu());
@@ -151,7 +145,7 @@ namespace Game.Tests
             Assert.False(boot.openPauseMenu());
             Comics.isActive = false;
             GameServices.userProfile.setBoolValue("MAP_COMICS_PLAYED", false);
-            fire(boot, "GOTO_MAP");
+            GameRun.fire(boot, "GOTO_MAP");
             Assert.False(boot.openPauseMenu());
             GameRun.press(boot, "SkipButton");
             Assert.True(boot.openPauseMenu());
@@ -162,7 +156,7 @@ namespace Game.Tests
         {
             var boot = GameRun.boot();
             var borders = GameServices.getPersistentObjects().First(o => o.name == "ScreenBordersHolder");
-            fire(boot, "PLAY_LEVEL_2");
+            GameRun.fire(boot, "PLAY_LEVEL_2");
             var ui = HermesBootManager.myLevelMainUIWindow;
             Assert.True(ui.isActive());
             boot.toggleShowUI();
@@ -196,7 +190,7 @@ namespace Game.Tests
         {
             var boot = GameRun.boot();
             var found = (AchieveFoundWindow)GameServices.getPersistentObjects().First(o => o is AchieveFoundWindow);
-            fire(boot, "PLAY_LEVEL_2");
+            GameRun.fire(boot, "PLAY_LEVEL_2");
             GameServices.logicManager.getVariable(Str.create("stone")).inc(20);
             GameServices.logicManager.getVariable(Str.create("wood")).inc(50);
             Assert.True(found.isActive());
