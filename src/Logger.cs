@@ -5,9 +5,7 @@ using System;
 /// </summary>
 public enum l
 {
-	error,
-	warning,
-	info
+	error
 }
 
 /// <summary>

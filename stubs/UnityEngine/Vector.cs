@@ -54,11 +54,6 @@ namespace UnityEngine
 				return length == 0 ? this : new Vector3(x / length, y / length, z / length);
 			}
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	public struct Vector4

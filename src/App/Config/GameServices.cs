@@ -34,7 +34,7 @@ namespace App.Config
         public static CursorManager cursorManager;
         public static GameObjectDescriptorManager gameObjectDescriptorManager;
 
-        private static readonly Logger[] myLoggers = { new Logger(l.error), new Logger(l.warning), new Logger(l.info) };
+        private static readonly Logger[] myLoggers = { new Logger(l.error) };
         private static BaseBootManager myBootManager;
         private static Camera myCamera;
         private static readonly List<Str> myGameStates = new List<Str>();

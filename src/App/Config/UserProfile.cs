@@ -127,11 +127,6 @@ namespace App.Config
             return this.myCurrentPlayer.name;
         }
 
-        public List<string> getPlayerNames()
-        {
-            return this.myPlayers.ConvertAll(player => player.name);
-        }
-
         /// <summary>
         /// The index of the player of that name, who is added when new.
         /// </summary>

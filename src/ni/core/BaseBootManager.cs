@@ -36,7 +36,6 @@ namespace ni.core
 
 		private readonly List<Action> myLoadingJobs = new List<Action>();
 		private readonly List<GameResource> myGameResources = new List<GameResource>();
-		private DataModel myDataModel;
 		private int myLastLevel;
 
 		public virtual int maxWorkerIconsToShow
@@ -59,8 +58,7 @@ namespace ni.core
 				resource.unSerialize(resources.getItem(i));
 				myGameResources.Add(resource);
 			}
-			myDataModel = createDataModel();
-			onProcessDataModel(myDataModel);
+			onProcessDataModel(createDataModel());
 
 			GameServices.eventRouter.registerListener<LevelLoadedEvent>(evt => onLevelLoadedHandler(evt));
 			GameServices.eventRouter.registerListener<LevelUnLoadedEvent>(evt => onLevelUnLoadedHandler(evt));
@@ -114,11 +112,6 @@ namespace ni.core
 		protected void started()
 		{
 			GameServices.levelManager.loadLevelOrWindow(AppConfig.isVersionCollector() ? str_mainMenuCollector : str_mainMenuStandard);
-		}
-
-		public DataModel getDataModel()
-		{
-			return myDataModel;
 		}
 
 		protected virtual DataModel createDataModel()

@@ -35,8 +35,6 @@ namespace ni.ui
 	/// </summary>
 	public class UIWindowBaseObject : BaseObject
 	{
-		public Str myWindowPath;
-		public WindowType myWindowType;
 		public bool isShowingNow;
 
 		/// <summary>

@@ -39,8 +39,6 @@ namespace ni.ui
 			BaseObjectFabric fabric;
 			T window = (T)(myFabrics.TryGetValue(path, out fabric) ? fabric.create() : BaseObject.allocObject(typeof(T)));
 			window.name = path.String.Substring(path.String.LastIndexOf('/') + 1);
-			window.myWindowPath = path;
-			window.myWindowType = type;
 			window.isShowingNow = true;
 			loadLayout(window, path);
 			myWindows.Add(window);

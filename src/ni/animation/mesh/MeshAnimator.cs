@@ -5,8 +5,7 @@ namespace ni.animation.mesh
 {
 	public enum SequenceSwitchType
 	{
-		Normal,
-		Immediate
+		Normal
 	}
 
 	/// <summary>

@@ -16,7 +16,6 @@ namespace ni.game.based
 	{
 		private static LevelObject myLevelObject;
 
-		private Str myPath = Str.Empty;
 		private int myLevelNum = -1;
 		private Str myWindowName = Str.Empty;
 		private bool myIsCompleted;
@@ -25,11 +24,6 @@ namespace ni.game.based
 		public static LevelObject getLevelObject()
 		{
 			return myLevelObject;
-		}
-
-		public Str getPath()
-		{
-			return myPath;
 		}
 
 		public int getLevelNum()
@@ -69,7 +63,6 @@ namespace ni.game.based
 				throw new ResourceException("No level " + path);
 			}
 			myLevelObject = this;
-			myPath = path;
 			Match number = Regex.Match(path.String, "[0-9]+$");
 			myLevelNum = number.Success ? int.Parse(number.Value) : -1;
 			myWindowName = myData.getStr("afterword");

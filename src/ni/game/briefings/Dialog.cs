@@ -67,11 +67,6 @@ namespace ni.game.briefings
 			return myCurrentFrame;
 		}
 
-		public int getFramesCount()
-		{
-			return myFrames.Count;
-		}
-
 		public void run(BaseDialogWindow window, Action onComplete)
 		{
 			isActive = true;

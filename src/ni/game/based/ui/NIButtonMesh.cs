@@ -8,8 +8,6 @@ namespace ni.game.based.ui
 	public enum ButtonState
 	{
 		Normal,
-		Hover,
-		Pressed,
 		Disabled
 	}
 
@@ -50,11 +48,6 @@ namespace ni.game.based.ui
 		public Str getResName()
 		{
 			return myMeshAnimator.myMeshName;
-		}
-
-		public ButtonState getState()
-		{
-			return myState;
 		}
 
 		public void setState(ButtonState state)
