@@ -1,8 +1,9 @@
 // Does Unity's part, and no more: creates the boot object, starts it, runs its frames with a
 // fixed time step and delivers the player's clicks. Each argument names a button in the open
-// windows, pressed in turn once the game is idle. It prints each window and level that opens,
-// then the screen: the open windows with their buttons and texts. At the end it quits the game
-// as the engine would.
+// windows, pressed in turn once the game is idle; else an entity of the loaded level, clicked;
+// `Escape` presses that key for one frame. It prints each window and level that opens, then the
+// screen: the level's resources that aren't 0, the open windows with their buttons and texts. At
+// the end it quits the game as the engine would.
 using System;
 using System.Linq;
 using App.Config;
@@ -11,7 +12,10 @@ using ni.game.based;
 using ni.game.based.text;
 using ni.game.based.ui;
 using ni.game.logic.events;
+using ni.serialization;
 using ni.ui;
+using ni.utils.str;
+using Support;
 using UnityEngine;
 
 public static class Program
@@ -31,18 +35,36 @@ public static class Program
         GameServices.eventRouter.registerListener<LevelLoadedEvent>(evt => Console.WriteLine("level loaded: " + evt.myLevel.name + " (" + evt.myLevel.GetType().Name + ")"));
         runUntilIdle(boot);
 
-        foreach (string buttonName in args)
+        foreach (string name in args)
         {
-            NIButtonBase button = findButton(buttonName);
-            if (button == null)
+            NIButtonBase button = findButton(name);
+            GameObjectDescriptor entity = GameServices.levelManager.getLevel() == null ? null
+                : GameServices.gameObjectDescriptorManager.getEntities().FirstOrDefault(e => e.getName().String == name);
+            if (button != null)
             {
-                Console.WriteLine("no button " + buttonName + " on the screen");
+                Console.WriteLine("press " + name);
+                button.press();
+            }
+            else if (name == "Escape")
+            {
+                Console.WriteLine("press Escape");
+                Input.setKeyDown(KeyCode.Escape, true);
+                Time.advance(FRAME_SECONDS);
+                boot.Update();
+                Input.setKeyDown(KeyCode.Escape, false);
+            }
+            else if (entity != null)
+            {
+                Console.WriteLine("click " + name);
+                entity.click();
+            }
+            else
+            {
+                Console.WriteLine("no button or entity " + name + " on the screen");
                 printScreen();
                 boot.OnApplicationQuit();
                 return 1;
             }
-            Console.WriteLine("press " + buttonName);
-            button.press();
             runUntilIdle(boot);
         }
         printScreen();
@@ -82,6 +104,15 @@ public static class Program
         if (level != null)
         {
             Console.WriteLine("level " + level.getLevelNum() + " (" + level.GetType().Name + ")" + (HermesBootManager.myLevelMainUIWindow.isActive() ? ", level UI shown" : ""));
+            JsonSerializer.Array resources = JsonSerializer.createFromTextFile(Str.create("Config/gameResources")).getArray("resources");
+            for (int i = 0; i < resources.size(); i++)
+            {
+                float value = GameServices.logicManager.getVariable(resources.getItem(i).getStr("name")).getValue();
+                if (value != 0 && resources.getItem(i).getString("tag") != "system")
+                {
+                    Console.WriteLine("  " + resources.getItem(i).getString("name") + ": " + value);
+                }
+            }
         }
         foreach (UIWindowBaseObject window in GameServices.windowManager.getWindows().Where(w => w.isActive()))
         {

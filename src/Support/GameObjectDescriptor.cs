@@ -51,6 +51,18 @@ namespace Support
 			return myFeatures.Find(feature => feature.getName() == name);
 		}
 
+		/// <summary>
+		/// The features are offered the click in their order; the first that allows it runs.
+		/// </summary>
+		public void click()
+		{
+			FeatureBase feature = myFeatures.Find(candidate => candidate.isClickAllowed(this));
+			if (feature != null)
+			{
+				feature.run();
+			}
+		}
+
 		public T addComponent<T>(ComponentKey key)
 		{
 			myComponents[key.index] = key.component;

@@ -83,6 +83,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClicksOnEntitiesPayTheirCostsChangeVariablesAndWin()
+        {
+            var boot = GameRun.boot();
+            GameplayCoefficientsManager.reset();
+            var win = (LevelWinPopup)GameServices.getPersistentObjects().First(o => o is LevelWinPopup);
+            GameRun.fire(boot, "PLAY_LEVEL_1");
+            entity("farm").click();
+            Assert.Equal(5, variable("wood").getValue());
+            Assert.Equal(0, variable("amulets").getValue());
+            Assert.Equal(new[] { "farm", "temple" }, WorkerBaseFeature.myImpassablePath.Select(e => ((GameObjectDescriptor)e).getName().String));
+
+            GameplayCoefficientsManager.applyModifier("cost", Str.create("sawmill"), 0.4f);
+            entity("sawmill").click();
+            Assert.Equal(3, variable("wood").getValue());
+            GameRun.frames(boot, 19);
+            Assert.Equal(3, variable("wood").getValue());
+            GameRun.frames(boot, 1);
+            Assert.Equal(18, variable("wood").getValue());
+            entity("sawmill").click();
+            GameRun.frames(boot, 20);
+            Assert.True(LevelObject.getLevelObject().isCompleted());
+            GameRun.frames(boot, 100);
+            Assert.True(win.isActive());
+            GameplayCoefficientsManager.reset();
+        }
+
+        [Fact]
         public void CraftRecipesOpenAndResourcesAreSet()
         {
             var boot = GameRun.boot();

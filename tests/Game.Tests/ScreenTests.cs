@@ -132,7 +132,10 @@ namespace Game.Tests
         {
             var boot = GameRun.boot();
             GameRun.fire(boot, "PLAY_LEVEL_2");
-            Assert.True(boot.openPauseMenu());
+            UnityEngine.Input.setKeyDown(UnityEngine.KeyCode.Escape, true);
+            GameRun.frames(boot, 1);
+            UnityEngine.Input.setKeyDown(UnityEngine.KeyCode.Escape, false);
+            Assert.NotNull(GameRun.window<HermesPauseWindow>("PauseGameBoxStandard"));
             Assert.False(ManuscriptEngine.isEnabledScriptsForType(SystemStrings.str_tutorial));
             Assert.False(boot.openPauseMenu());
             GameRun.press(boot, "Resume_btn");
@@ -149,6 +152,10 @@ namespace Game.Tests
             Assert.False(boot.openPauseMenu());
             GameRun.press(boot, "SkipButton");
             Assert.True(boot.openPauseMenu());
+            var pause = GameRun.window<HermesPauseWindow>("PauseGameBoxStandard");
+            pause.getChildByName<NIButtonBase>("Menu_btn").press();
+            Assert.False(pause.isActive());
+            Assert.IsType<MainMenuWindow>(GameServices.levelManager.getWindow());
         }
 
         [Fact]

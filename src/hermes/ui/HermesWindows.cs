@@ -89,18 +89,22 @@ namespace hermes.ui
     }
 
     /// <summary>
-    /// The pause menu, hidden until opened; "Resume_btn" hides it and lets the tutorial scripts
-    /// run again if they ran before.
+    /// The pause menu, hidden until opened; any of its buttons hides it and lets the tutorial
+    /// scripts run again if they ran before.
     /// </summary>
     public class HermesPauseWindow : UIWindowBaseObject
     {
         protected override void onCreated()
         {
             base.onCreated();
-            getChildByName<NIButtonBase>("Resume_btn").addListener(button =>
+            forEachChildren<NIButtonBase>(button =>
             {
-                hideNow();
-                ni.manuscript.ManuscriptEngine.enableScriptsForType(SystemStrings.str_tutorial, OptionsWindow.lastTutorialScriptsState);
+                button.addListener(pressed =>
+                {
+                    hideNow();
+                    ni.manuscript.ManuscriptEngine.enableScriptsForType(SystemStrings.str_tutorial, OptionsWindow.lastTutorialScriptsState);
+                });
+                return true;
             });
         }
     }

@@ -91,6 +91,10 @@ namespace ni.core
 					window.update();
 				}
 			}
+			if (Input.GetKeyDown(KeyCode.Escape))
+			{
+				openPauseMenu();
+			}
 		}
 
 		/// <summary>

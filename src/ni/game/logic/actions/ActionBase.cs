@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using App.Config;
 using ni.serialization;
 using ni.utils.calc;
 using ni.utils.str;
@@ -15,6 +16,13 @@ namespace ni.game.logic.actions
 		public Str getType()
 		{
 			return myType;
+		}
+
+		/// <summary>
+		/// A plain action does nothing.
+		/// </summary>
+		public virtual void run()
+		{
 		}
 
 		public virtual void serialize(JsonSerializer serializer)
@@ -43,6 +51,14 @@ namespace ni.game.logic.actions
 	public class ChangeVariablesAction : ActionBase
 	{
 		public List<CalcVarBase> myVariables = new List<CalcVarBase>();
+
+		public override void run()
+		{
+			foreach (CalcVarBase variable in myVariables)
+			{
+				GameServices.logicManager.getVariable(variable.getName()).inc(variable.getValue());
+			}
+		}
 
 		public override void unSerialize(JsonSerializer serializer)
 		{

@@ -29,6 +29,21 @@ namespace ni.game.logic.features
 			return myCostFilterDelegate == null ? myCosts : myCostFilterDelegate(myCosts);
 		}
 
+		/// <summary>
+		/// Pays the costs from the level's variables, then runs the returned-to-base feature.
+		/// </summary>
+		public override void run()
+		{
+			foreach (CalcVarBase cost in getCosts())
+			{
+				GameServices.logicManager.getVariable(cost.getName()).inc(-cost.getValue());
+			}
+			if (myReturnedToBaseFeature != null)
+			{
+				myReturnedToBaseFeature.run();
+			}
+		}
+
 		public override void unSerialize(JsonSerializer serializer)
 		{
 			base.unSerialize(serializer);

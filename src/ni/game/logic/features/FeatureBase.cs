@@ -79,6 +79,30 @@ namespace ni.game.logic.features
 			return myClickConditionHook == null ? allConditions : myClickConditionHook(entity, this, allConditions);
 		}
 
+		/// <summary>
+		/// Runs the actions once the timer's time has passed, as a gameplay job; at once without a
+		/// timer.
+		/// </summary>
+		public virtual void run()
+		{
+			if (myTimerTween == null)
+			{
+				runActions();
+			}
+			else
+			{
+				GameServices.gameplayProcessor.processAfterTimeout((int)(myTimerTween.getTime() * 1000), runActions, myName.String);
+			}
+		}
+
+		private void runActions()
+		{
+			foreach (ActionBase action in myActions)
+			{
+				action.run();
+			}
+		}
+
 		public virtual void serialize(JsonSerializer serializer)
 		{
 		}
