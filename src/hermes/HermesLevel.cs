@@ -44,16 +44,8 @@ namespace hermes.ai
     /// </summary>
     public static class HermesAI
     {
-        private static bool myIsInited;
-
-        public static bool isInited()
-        {
-            return myIsInited;
-        }
-
         public static void initAI()
         {
-            myIsInited = true;
         }
     }
 }

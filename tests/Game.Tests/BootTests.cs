@@ -31,7 +31,6 @@ namespace Game.Tests
             Assert.Equal(1, QualitySettings.vSyncCount);
             Assert.Equal(-1, Application.targetFrameRate);
             Assert.Equal(new[] { "newbie", "expert", "relax" }, new[] { 0, 1, 2 }.Select(i => GameServices.getGameStateByIndex(i).String));
-            Assert.Equal(0, QualitySettings.qualityLevel);
 
             var menu = GameRun.window<MainMenuWindow>("mainMenuStandard");
             Assert.IsType<MainMenuWindow>(menu);

@@ -78,6 +78,7 @@ namespace Game.Tests
             {
                 GameRun.boot();
                 Assert.Equal(2, LevelObject.getLevelObject().getLevelNum());
+                Assert.DoesNotContain(GameServices.windowManager.getWindows(), w => w.isActive() && w is MainMenuWindow);
             }
             finally
             {

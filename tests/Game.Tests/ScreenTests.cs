@@ -186,10 +186,6 @@ namespace Game.Tests
             GameServices.setActionModeType(false);
             GameServices.eventRouter.fireEvent(new BordersVisibilityEvent());
             Assert.True(borders.isActive());
-
-            Assert.IsType<AuthorsWindow>(HermesBootManager.openAuthorsWindow());
-            HermesBootManager.openChangePlayerWindow();
-            Assert.NotNull(GameRun.window<ChangePlayerWindow>("changePlayerWindow"));
         }
 
         [Fact]

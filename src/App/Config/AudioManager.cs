@@ -3,22 +3,14 @@ using System.Collections.Generic;
 namespace App.Config
 {
     /// <summary>
-    /// Plays the game's sounds; it keeps the names of the sounds played, in order, and whether
-    /// music plays.
+    /// Plays the game's sounds; it keeps the names of the sounds played, in order.
     /// </summary>
     public class AudioManager
     {
         private readonly List<string> myPlayedSounds = new List<string>();
-        private bool myIsMusicPlaying = true;
-
-        public bool isMusicPlaying()
-        {
-            return this.myIsMusicPlaying;
-        }
 
         public void stopMusic(bool flag)
         {
-            this.myIsMusicPlaying = false;
         }
 
         /// <summary>
@@ -26,7 +18,6 @@ namespace App.Config
         /// </summary>
         public void clearAllAudio()
         {
-            this.myIsMusicPlaying = false;
         }
 
         public void playSFXSound(string soundName, bool loop, int arg3, bool arg4)

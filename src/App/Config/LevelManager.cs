@@ -43,11 +43,6 @@ namespace App.Config
             return this.myWindow;
         }
 
-        public float getShading()
-        {
-            return this.myShading;
-        }
-
         public void loadLevelOrWindow(Str path)
         {
             this.closeScreen();
@@ -57,7 +52,14 @@ namespace App.Config
             }
             if (!path.String.StartsWith("Data/Levels/"))
             {
-                this.myWindow = GameServices.windowManager.openWindow<UIWindowBaseObject>(path, WindowType.System, null, false);
+                UIWindowBaseObject window = GameServices.windowManager.openWindow<UIWindowBaseObject>(path, WindowType.System, null, false);
+                // A level loaded while the window opened replaces it.
+                if (this.myLevel != null)
+                {
+                    window.destroy();
+                    return;
+                }
+                this.myWindow = window;
                 return;
             }
             Type levelType;

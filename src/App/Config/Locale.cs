@@ -27,16 +27,8 @@ namespace App.Config
     /// </summary>
     public class CursorManager
     {
-        private Str myCursorWindowName = Str.Empty;
-
         public void readCursorTextures(Str cursorWindowName)
         {
-            this.myCursorWindowName = cursorWindowName;
-        }
-
-        public Str getCursorWindowName()
-        {
-            return this.myCursorWindowName;
         }
     }
 }

@@ -110,7 +110,7 @@ namespace hermes.ui
     }
 
     /// <summary>
-    /// The in-level menu, opened by its "Menu_btn" and hidden by any of its buttons.
+    /// The in-level menu; any of its buttons hides it.
     /// </summary>
     public class LevelMenuPopup : UIWindowBaseObject
     {

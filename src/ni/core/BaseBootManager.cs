@@ -35,7 +35,6 @@ namespace ni.core
 		private static readonly Str str_gameResources = Str.create("Config/gameResources");
 
 		private readonly List<Action> myLoadingJobs = new List<Action>();
-		private readonly List<GameResource> myGameResources = new List<GameResource>();
 		private int myLastLevel;
 
 		public virtual int maxWorkerIconsToShow
@@ -56,7 +55,6 @@ namespace ni.core
 			{
 				GameResource resource = new GameResource();
 				resource.unSerialize(resources.getItem(i));
-				myGameResources.Add(resource);
 			}
 			onProcessDataModel(createDataModel());
 
@@ -233,7 +231,7 @@ namespace ni.core
 		}
 
 		/// <summary>
-		/// The camera filter belongs to the renderer, which the game runs without here.
+		/// The camera filter belongs to the renderer; the game loads none.
 		/// </summary>
 		protected void loadCameraFilterIfNecessary()
 		{

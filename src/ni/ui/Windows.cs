@@ -60,7 +60,6 @@ namespace ni.ui
 		private BaseObject myScrollLayer;
 		private float myLayerWidth;
 		private float myLayerHeight;
-		private bool myIsScrollLocked;
 
 		protected virtual Str mapIconOpen
 		{
@@ -117,14 +116,8 @@ namespace ni.ui
 			});
 		}
 
-		public bool isScrollLocked()
-		{
-			return myIsScrollLocked;
-		}
-
 		protected void setScrollLocked(bool locked)
 		{
-			myIsScrollLocked = locked;
 		}
 
 		protected void setLayerScrollable(BaseObject layer, float width, float height)

@@ -2,14 +2,13 @@ namespace ni.game.logic
 {
 	/// <summary>
 	/// Game time in seconds: the total the profile has played and the time of the level being
-	/// played; whether the level's time is shown.
+	/// played.
 	/// </summary>
 	public static class GameTimer
 	{
 		private static float myTotalGameTime;
 		private static float myLevelTime;
 		private static bool myIsLevelTimeRunning;
-		private static bool myIsShown = true;
 
 		public static float getTotalGameTime(bool flag)
 		{
@@ -43,14 +42,8 @@ namespace ni.game.logic
 			myIsLevelTimeRunning = start;
 		}
 
-		public static bool isShown()
-		{
-			return myIsShown;
-		}
-
 		public static void showGameTime(bool show)
 		{
-			myIsShown = show;
 		}
 
 		public static void update(float seconds)
