@@ -115,16 +115,10 @@ namespace hermes.logic.actions
     {
     }
 
-    /// <summary>
-    /// Holds a progress bar back for its delay, in milliseconds.
-    /// </summary>
     public class DelayProgressbarAction : ActionBase
     {
-        private readonly int myDelay;
-
         public DelayProgressbarAction(int delay)
         {
-            myDelay = delay;
         }
     }
 }

@@ -9,13 +9,12 @@ namespace ni.animation.mesh
 	}
 
 	/// <summary>
-	/// Shows a frame of a mesh animation; it may be darkened.
+	/// Shows a frame of a mesh animation.
 	/// </summary>
 	public class MeshAnimator : BaseObject
 	{
 		public Str myMeshName = Str.Empty;
 		public int myFrame;
-		public bool myIsDarken;
 
 		protected override void onCreated()
 		{
@@ -25,7 +24,6 @@ namespace ni.animation.mesh
 
 		public void setDarken(bool darken, bool flag2)
 		{
-			myIsDarken = darken;
 		}
 	}
 

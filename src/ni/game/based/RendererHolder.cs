@@ -1,23 +1,20 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace ni.game.based
 {
 	/// <summary>
-	/// The materials an object is drawn with and their hue, saturation, brightness and alpha
-	/// adjustment; a new adjustment shows once the shader is updated.
+	/// The hue, saturation, brightness and alpha adjustment of the materials an object is drawn
+	/// with; a new adjustment shows once the shader is updated.
 	/// </summary>
 	public class RendererHolder
 	{
 		public static Vector4 DefaultHSBA = new Vector4(0, 0, 0, 1);
 
-		private readonly Dictionary<string, Shader> myMaterials = new Dictionary<string, Shader>();
 		private Vector4 myHSBA = DefaultHSBA;
 		private Vector4 myShownHSBA = DefaultHSBA;
 
 		public void allocMaterial(string name, Shader shader)
 		{
-			myMaterials[name] = shader;
 		}
 
 		public void setHSBA(Vector4 hsba)

@@ -35,7 +35,6 @@ namespace ni.ui.controls
 	public class NITextContainer : BaseObject
 	{
 		public TextObjectTMP Text;
-		public bool myIsAligned;
 
 		protected override void onCreated()
 		{
@@ -46,7 +45,6 @@ namespace ni.ui.controls
 
 		public void applyAlignment()
 		{
-			myIsAligned = true;
 		}
 	}
 }
