@@ -1,9 +1,10 @@
 // Does Unity's part, and no more: creates the boot object, starts it, runs its frames with a
 // fixed time step and delivers the player's clicks. Each argument names a button in the open
-// windows, pressed in turn once the game is idle; else an entity of the loaded level, clicked;
-// `Escape` presses that key for one frame. It prints each window and level that opens, then the
-// screen: the level's resources that aren't 0, the open windows with their buttons and texts. At
-// the end it quits the game as the engine would.
+// windows, pressed in turn once the game is idle (first in the shown windows kept over every
+// screen); else an entity of the loaded level, clicked, or pointed at as `@<entity>`; `Escape`
+// presses that key for one frame. It prints each window and level that opens, then the screen:
+// the level's resources that aren't 0, its info popup while shown, the open windows with their
+// buttons and texts. At the end it quits the game as the engine would.
 using System;
 using System.Linq;
 using App.Config;
@@ -14,6 +15,7 @@ using ni.game.based.ui;
 using ni.game.logic.events;
 using ni.serialization;
 using ni.ui;
+using ni.ui.controls;
 using ni.utils.str;
 using Support;
 using UnityEngine;
@@ -39,7 +41,7 @@ public static class Program
         {
             NIButtonBase button = findButton(name);
             GameObjectDescriptor entity = GameServices.levelManager.getLevel() == null ? null
-                : GameServices.gameObjectDescriptorManager.getEntities().FirstOrDefault(e => e.getName().String == name);
+                : GameServices.gameObjectDescriptorManager.getEntities().FirstOrDefault(e => e.getName().String == name.TrimStart('@'));
             if (button != null)
             {
                 Console.WriteLine("press " + name);
@@ -52,6 +54,11 @@ public static class Program
                 Time.advance(FRAME_SECONDS);
                 boot.Update();
                 Input.setKeyDown(KeyCode.Escape, false);
+            }
+            else if (entity != null && name.StartsWith("@"))
+            {
+                Console.WriteLine("point at " + name.Substring(1));
+                entity.hover();
             }
             else if (entity != null)
             {
@@ -87,7 +94,8 @@ public static class Program
 
     private static NIButtonBase findButton(string name)
     {
-        foreach (UIWindowBaseObject window in GameServices.windowManager.getWindows().Where(w => w.isActive()).Reverse())
+        foreach (UIWindowBaseObject window in GameServices.getPersistentObjects().OfType<UIWindowBaseObject>()
+            .Concat(GameServices.windowManager.getWindows().AsEnumerable().Reverse()).Where(w => w.isActive()))
         {
             NIButtonBase button = window.getChildByName<NIButtonBase>(name);
             if (button != null)
@@ -113,22 +121,35 @@ public static class Program
                     Console.WriteLine("  " + resources.getItem(i).getString("name") + ": " + value);
                 }
             }
+            if (level.getInfoPopup().isActive())
+            {
+                printContents(level.getInfoPopup());
+            }
         }
         foreach (UIWindowBaseObject window in GameServices.windowManager.getWindows().Where(w => w.isActive()))
         {
-            Console.WriteLine("[" + window.name + "]");
-            window.forEachChildren<BaseObject>(child =>
-            {
-                if (child is NIButtonBase button)
-                {
-                    Console.WriteLine("  button " + child.name + (button.isEnabled() ? "" : " (disabled)") + (button.myAction == null ? "" : " -> " + button.myAction));
-                }
-                else if (child is TextObjectTMP text && child.isActiveDeeply())
-                {
-                    Console.WriteLine("  text " + child.name + ": " + text.getText());
-                }
-                return true;
-            });
+            printContents(window);
         }
+    }
+
+    private static void printContents(BaseObject shown)
+    {
+        Console.WriteLine("[" + shown.name + "]");
+        shown.forEachChildren<BaseObject>(child =>
+        {
+            if (child is NIButtonBase button)
+            {
+                Console.WriteLine("  button " + child.name + (button.isEnabled() ? "" : " (disabled)") + (button.myAction == null ? "" : " -> " + button.myAction));
+            }
+            else if (child is TextObjectTMP text && child.isActiveDeeply())
+            {
+                Console.WriteLine("  text " + child.name + ": " + text.getText());
+            }
+            else if (child is FormattedLine line)
+            {
+                Console.WriteLine("  line: " + line.getText());
+            }
+            return true;
+        });
     }
 }

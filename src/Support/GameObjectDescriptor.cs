@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Core;
+using ni.game.based;
 using E;
 using ni.game.logic.features;
 using ni.serialization;
@@ -61,6 +62,14 @@ namespace Support
 			{
 				feature.run();
 			}
+		}
+
+		/// <summary>
+		/// The pointer rests on the entity: the level's info popup shows what it provides.
+		/// </summary>
+		public bool hover()
+		{
+			return LevelObject.getLevelObject().getInfoPopup().showFor(this);
 		}
 
 		public T addComponent<T>(ComponentKey key)

@@ -106,6 +106,12 @@ namespace Game.Tests
             Assert.True(LevelObject.getLevelObject().isCompleted());
             GameRun.frames(boot, 100);
             Assert.True(win.isActive());
+
+            entity("sawmill").click();
+            GameRun.fire(boot, "GOTO_MENU");
+            float wood = variable("wood").getValue();
+            GameRun.frames(boot, 30);
+            Assert.Equal(wood, variable("wood").getValue());
             GameplayCoefficientsManager.reset();
         }
 

@@ -107,7 +107,7 @@ namespace Game.Tests
         {
             var boot = GameRun.boot();
             GameRun.fire(boot, "PLAY_LEVEL_1");
-            var popup = boot.createLevelInfoPopup();
+            var popup = LevelObject.getLevelObject().getInfoPopup();
             string shown()
             {
                 var texts = new List<string>();
@@ -120,11 +120,13 @@ namespace Game.Tests
             }
             GameObjectDescriptor building(string name) => GameServices.gameObjectDescriptorManager.getEntities().First(e => e.getName().String == name);
 
-            Assert.True(popup.showFor(building("farm")));
+            Assert.False(popup.isActive());
+            Assert.True(building("farm").hover());
             Assert.Equal("The farm gives:|[amulets] 1", shown());
-            Assert.True(popup.showFor(building("shrine")));
+            Assert.True(building("shrine").hover());
             Assert.Equal("Provides:|[faithingods] 3", shown());
-            Assert.False(popup.showFor(building("temple")));
+            Assert.False(building("temple").hover());
+            Assert.False(popup.isActive());
         }
 
         [Fact]

@@ -3,14 +3,17 @@ using App.Config;
 using Core;
 using ni.game.logic;
 using ni.serialization;
+using ni.ui;
 using ni.utils.str;
+using UnityEngine;
 
 namespace ni.game.based
 {
 	/// <summary>
 	/// The level being played, loaded from its level file: its number (the digits that end its
 	/// path), the window shown after it ("afterword"), the values its variables start with
-	/// ("vars") and its triggers, which listen while it lives.
+	/// ("vars") and its triggers, which listen while it lives. Its info popup, hidden until the
+	/// pointer rests on a building, goes with it.
 	/// </summary>
 	public class LevelObject : BaseObject
 	{
@@ -19,6 +22,7 @@ namespace ni.game.based
 		private int myLevelNum = -1;
 		private Str myWindowName = Str.Empty;
 		private bool myIsCompleted;
+		private LevelInfoPopup myInfoPopup;
 		protected JsonSerializer myData;
 
 		public static LevelObject getLevelObject()
@@ -46,6 +50,11 @@ namespace ni.game.based
 			myIsCompleted = completed;
 		}
 
+		public LevelInfoPopup getInfoPopup()
+		{
+			return myInfoPopup;
+		}
+
 		public JsonSerializer getData()
 		{
 			return myData;
@@ -66,6 +75,9 @@ namespace ni.game.based
 			Match number = Regex.Match(path.String, "[0-9]+$");
 			myLevelNum = number.Success ? int.Parse(number.Value) : -1;
 			myWindowName = myData.getStr("afterword");
+			myInfoPopup = GameServices.getBootManager().createLevelInfoPopup();
+			myInfoPopup.setActive(false);
+			addChild(myInfoPopup, new Vector3(0, 0, 0));
 
 			LogicManager logicManager = GameServices.logicManager;
 			logicManager.resetTaggedVariables(SystemStrings.str_levelLogicResource);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Core;
+using ni.game.based;
+using ni.game.logic.workqueue;
 using ni.game.logic.actions;
 using ni.serialization;
 using ni.utils.calc;
@@ -80,8 +82,8 @@ namespace ni.game.logic.features
 		}
 
 		/// <summary>
-		/// Runs the actions once the timer's time has passed, as a gameplay job; at once without a
-		/// timer.
+		/// Runs the actions once the timer's time has passed, as a gameplay job that goes with its
+		/// level; at once without a timer.
 		/// </summary>
 		public virtual void run()
 		{
@@ -91,7 +93,8 @@ namespace ni.game.logic.features
 			}
 			else
 			{
-				GameServices.gameplayProcessor.processAfterTimeout((int)(myTimerTween.getTime() * 1000), runActions, myName.String);
+				JobHandle job = GameServices.gameplayProcessor.processAfterTimeout((int)(myTimerTween.getTime() * 1000), runActions, myName.String);
+				LevelObject.getLevelObject().addDestroyHandler(() => GameServices.gameplayProcessor.removeJob(job));
 			}
 		}
 
