@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Core;
-using ni.game.based;
 using E;
+using ni.game.based;
 using ni.game.logic.features;
 using ni.serialization;
 using ni.utils.str;
