@@ -160,8 +160,8 @@ namespace Support
 					JsonSerializer textStyleSerializer = fontStyles1.getItem(i);
 					TextStyle style = new TextStyle();
 					style.unSerialize(textStyleSerializer);
-					// Dictionary.Add throws on a duplicate name, including a style named "System".
-					myFontStyles.Add(style.myName, style);
+					// A later style of the same name, "System" included, replaces the earlier one.
+					myFontStyles[style.myName] = style;
 				}
 			}
 		}

@@ -498,13 +498,14 @@ namespace hermes
                                 int deltaAmount = currentAmount - savedAmount;
                                 deltaAmount += getAdditionalFaithInGods(levelStars, savedStars);
 
-                                // When the delta is zero or negative, nothing is written, so the
+                                // When the delta is zero or negative, nothing is written; a star
+                                // bonus with less faith than saved keeps the saved amount, so the
                                 // saved per-level faith amount never drops.
                                 if (deltaAmount > 0)
                                 {
                                     myLevelMainUIWindow.myLevelFaithInGodsPanel.setFaithInGodsValue(deltaAmount.ToString());
                                     GameServices.logicManager.setVariableValue(HermesStrings.str_deltafaithingods, deltaAmount);
-                                    GameServices.userProfile.setIntValue(gameplayMode + "_FAITH_IN_GODS_" + i.ToString(), currentAmount);
+                                    GameServices.userProfile.setIntValue(gameplayMode + "_FAITH_IN_GODS_" + i.ToString(), Math.Max(currentAmount, savedAmount));
                                     HermesLogicHelper.setFaithInGodsAmount(HermesLogicHelper.getFaithInGodsAmount(gameplayMode) + deltaAmount, gameplayMode);
                                 }
 
@@ -1123,12 +1124,16 @@ namespace hermes
             {
                 GameServices.userProfile.removeValue(gameMode.String + buildingName.String + "_UPDATE_TIME");
                 GameServices.userProfile.removeValue(key);
-                // The deal applied is named from the level before the increment below, for example
-                // questbuilding6_1 when the level is 0. The order of these two lines therefore
-                // matters.
-                ShopManager.getShopItem(getShopBuildingNextDealName(buildingName)).applyModifiers();
-                myShopBuildingsLevels.put(buildingName, getShopBuildingLevel(buildingName) + 1);
-                GameServices.userProfile.setIntValue(gameMode.String + buildingName.String + "_LEVEL", myShopBuildingsLevels.at(buildingName));
+                // The deal applied is named from this mode's saved level plus one, for example
+                // questbuilding6_1 when the level is 0. Only the current mode's levels are held
+                // in memory.
+                int level = GameServices.userProfile.getIntValue(gameMode.String + buildingName.String + "_LEVEL") + 1;
+                ShopManager.getShopItem(Str.create(buildingName.String + "_" + level.ToString())).applyModifiers();
+                if (gameMode == GameServices.getGameState())
+                {
+                    myShopBuildingsLevels.put(buildingName, level);
+                }
+                GameServices.userProfile.setIntValue(gameMode.String + buildingName.String + "_LEVEL", level);
             }
         }
 

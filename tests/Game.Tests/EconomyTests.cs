@@ -75,6 +75,16 @@ namespace Game.Tests
             Assert.Equal(2, profile("_SHOP_POINTS"));
             Assert.Equal(120, profile("_GLOBAL_FAITH_IN_GODS"));
 
+            GameRun.frames(boot, 80);
+            GameRun.press(boot, "Replay_btn");
+            GameRun.frames(boot, 10, 10f);
+            variable("faithingods").setValue(40);
+            variable("wood").setValue(30);
+            GameRun.frames(boot, 11);
+            Assert.Equal(3, profile("_STARS_LEVEL_3"));
+            Assert.Equal(140, profile("_GLOBAL_FAITH_IN_GODS"));
+            Assert.Equal(60, profile("_FAITH_IN_GODS_3"));
+
             int sounds = GameServices.audioManager.getPlayedSounds().Count;
             GameRun.fire(boot, "GOTO_MENU");
             GameRun.frames(boot, 100);
@@ -212,6 +222,8 @@ namespace Game.Tests
             float now = GameTimer.getTotalGameTime(false);
             GameServices.userProfile.setFloat("expertquestbuilding7_REMAINING_TIME", 100);
             GameServices.userProfile.setFloat("expertquestbuilding7_UPDATE_TIME", now);
+            GameServices.userProfile.setFloat("newbiequestbuilding6_REMAINING_TIME", 100);
+            GameServices.userProfile.setFloat("newbiequestbuilding6_UPDATE_TIME", now);
             GameRun.frames(boot, 6, 10f);
             GameServices.eventRouter.fireEvent(new ShopUpdateEvent());
             Assert.Equal(40, GameServices.userProfile.getFloat("expertquestbuilding7_REMAINING_TIME", -1), 2);
@@ -226,7 +238,7 @@ namespace Game.Tests
             Assert.Equal(0.9f, GameplayCoefficientsManager.getCharacterWorkTimeCoefficient(Str.create("worker")), 4);
 
             GameServices.eventRouter.fireEvent(new ni.game.logic.events.SetGameplayModeEvent(0));
-            Assert.Equal(1, HermesBootManager.getShopBuildingLevel(Str.create("questbuilding6")));
+            Assert.Equal(2, HermesBootManager.getShopBuildingLevel(Str.create("questbuilding6")));
             GameplayCoefficientsManager.reset();
         }
 

@@ -134,6 +134,10 @@ namespace Game.Tests
             router.unregisterListener<Ping>(1);
             router.fireEvent(new Ping());
             Assert.Equal(new[] { "third" }, calls);
+
+            calls.Clear();
+            router.fireEvent<AbstractEvent>(new Ping());
+            Assert.Equal(new[] { "third" }, calls);
         }
 
         [Fact]

@@ -62,7 +62,8 @@ namespace Game.Tests
             Assert.Equal("System", styles.GetStyle(Str.create("Missing")).myName.String);
             Assert.Equal(new[] { "System", "Title", "Plain" }, styles.GetFontNames());
 
-            Assert.Throws<System.ArgumentException>(() => styles.unSerialize(JsonSerializer.createFromString(@"{""fontStyles"":[{""name"":""Plain""}]}")));
+            styles.unSerialize(JsonSerializer.createFromString(@"{""fontStyles"":[{""name"":""Plain"",""fontSize"":30}]}"));
+            Assert.Equal(30, styles.GetStyle(Str.create("Plain")).mySize);
         }
 
         [Fact]

@@ -187,7 +187,9 @@ namespace hermes.ui
         //======================================================================
         public void setBackRes(Str resName)
         {
-            myBackScreen.setMesh(resName);
+            if (myBackScreen != null) {
+                myBackScreen.setMesh(resName);
+            }
         }
 
         //======================================================================

@@ -276,11 +276,10 @@ namespace hermes.ui
                     myCollectionButtonInfoPopup.hidePopup();
                 });
 
-                // After any additional map window closes, the button is enabled whatever the
-                // unlock state was.
+                // After any additional map window closes, the button takes its unlock state again.
                 this.listenEvents<AdditionalMapWindowClosedEvent>(evt =>
                 {
-                    collectionButton.setEnabled(true);
+                    collectionButton.setEnabled(isCollectionAvailable);
                 });
             }
         }

@@ -7,9 +7,17 @@ using ni.algo.cache;
 namespace ni.events
 {
 	/// <summary>
+	/// A channel as the router fires it, whatever the static type of the event.
+	/// </summary>
+	internal interface IEventChannel
+	{
+		void fireEvent(AbstractEvent anEvent);
+	}
+
+	/// <summary>
 	/// The listeners for one event type; dead weak holders are pruned during fire and unregister.
 	/// </summary>
-	internal class EventChannel<T> where T : AbstractEvent
+	internal class EventChannel<T> : IEventChannel where T : AbstractEvent
 	{
 		private readonly ArrayList myListeners = new ArrayList();
 
@@ -81,6 +89,11 @@ namespace ni.events
 					myListeners.RemoveAt(i);
 				}
 			}
+		}
+
+		void IEventChannel.fireEvent(AbstractEvent anEvent)
+		{
+			fireEvent((T) anEvent);
 		}
 
 		public void fireEvent(T anEvent)

@@ -40,11 +40,11 @@ namespace ni.events
 
 		public void fireEvent<T>(T anEvent) where T : AbstractEvent
 		{
-			// Uses the runtime type; if it differs from T, the cast below fails.
+			// Uses the runtime type, so an event fired as its base type reaches its own listeners.
 			var type = anEvent.GetType();
 			if (myChannels.ContainsKey(type))
 			{
-				var channel = (EventChannel<T>) myChannels[type];
+				var channel = (IEventChannel) myChannels[type];
 				channel.fireEvent(anEvent);
 			}
 		}
