@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Log levels.
 /// </summary>
-public enum l
+public enum LogLevel
 {
 	error
 }
@@ -13,14 +13,14 @@ public enum l
 /// </summary>
 public class Logger
 {
-	private readonly l myLevel;
+	private readonly LogLevel myLevel;
 
-	public Logger(l level)
+	public Logger(LogLevel level)
 	{
 		myLevel = level;
 	}
 
-	public void A(string color, string message)
+	public void log(string color, string message)
 	{
 		Console.Error.WriteLine("[" + myLevel + "] " + message);
 	}

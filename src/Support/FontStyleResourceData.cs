@@ -92,10 +92,10 @@ namespace Support
 			// built-in Arial is used.
 			if (name.String != "Arial")
 			{
-				var fontResource = GameServices.resourceManager.aqt<Font>(Str.create("Fonts/" + name.String));
+				var fontResource = GameServices.resourceManager.load<Font>(Str.create("Fonts/" + name.String));
 				if (fontResource != null)
 				{
-					return fontResource.B();
+					return fontResource.getAsset();
 				}
 			}
 

@@ -139,24 +139,24 @@ namespace Game.Tests
             Assert.Equal(2, AchieveManager.getAchievesCount());
 
             wood.inc(30);
-            Assert.Null(GameServices.userProfile.C(1));
+            Assert.Null(GameServices.userProfile.getAchievement(1));
 
             AchieveManager.startListen(1);
             logic.setVariableValue(Str.create("wood_incremented"), 0);
             stone.inc(25);
             wood.inc(20);
-            Assert.Null(GameServices.userProfile.C(2));
-            Assert.Equal(20, GameServices.userProfile.C(1).GetValueAtLevel(Str.create("wood"), 1));
+            Assert.Null(GameServices.userProfile.getAchievement(2));
+            Assert.Equal(20, GameServices.userProfile.getAchievement(1).GetValueAtLevel(Str.create("wood"), 1));
 
             AchieveManager.startListen(2);
             logic.setVariableValue(Str.create("wood_incremented"), 0);
             logic.setVariableValue(Str.create("stone_incremented"), 0);
             stone.inc(25);
-            Assert.Equal(25, GameServices.userProfile.C(2).GetCurrentSum(Str.create("stone")));
+            Assert.Equal(25, GameServices.userProfile.getAchievement(2).GetCurrentSum(Str.create("stone")));
             Assert.Empty(shown);
             wood.inc(35);
             wood.inc(5);
-            Assert.True(GameServices.userProfile.c(1) && GameServices.userProfile.c(2));
+            Assert.True(GameServices.userProfile.isAchievementCompleted(1) && GameServices.userProfile.isAchievementCompleted(2));
             Assert.Equal(55, AchieveManager.getCollectedVarValueForAchieve(1, Str.create("wood")));
             Assert.Equal(2, AchieveManager.getCompletedAchievesCount());
 

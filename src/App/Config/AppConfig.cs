@@ -13,7 +13,7 @@ namespace App.Config
         /// <summary>
         /// Whether the achievements are on.
         /// </summary>
-        public static bool k()
+        public static bool isAchievementsOn()
         {
             return json.getBool("achievementsOn");
         }

@@ -34,7 +34,7 @@ namespace App.Config
         public static CursorManager cursorManager;
         public static GameObjectDescriptorManager gameObjectDescriptorManager;
 
-        private static readonly Logger[] myLoggers = { new Logger(l.error) };
+        private static readonly Logger[] myLoggers = { new Logger(LogLevel.error) };
         private static BaseBootManager myBootManager;
         private static Camera myCamera;
         private static readonly List<Str> myGameStates = new List<Str>();
@@ -66,7 +66,7 @@ namespace App.Config
             myPersistentObjects.Clear();
         }
 
-        public static Logger B(l level)
+        public static Logger getLogger(LogLevel level)
         {
             return myLoggers[(int)level];
         }

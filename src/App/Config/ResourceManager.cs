@@ -15,7 +15,7 @@ namespace App.Config
             this.myAsset = asset;
         }
 
-        public T B()
+        public T getAsset()
         {
             return this.myAsset;
         }
@@ -29,7 +29,7 @@ namespace App.Config
         /// <summary>
         /// The asset of type T at the path, or null when there is none.
         /// </summary>
-        public ResourceHandle<T> aqt<T>(Str path) where T : Object
+        public ResourceHandle<T> load<T>(Str path) where T : Object
         {
             T asset = Resources.Load<T>(path.String);
             return asset == null ? null : new ResourceHandle<T>(asset);

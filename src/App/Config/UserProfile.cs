@@ -208,12 +208,12 @@ namespace App.Config
         /// <summary>
         /// The achievement's record, or null when it has none.
         /// </summary>
-        public Achievement C(int achieveId)
+        public Achievement getAchievement(int achieveId)
         {
             return this.myCurrentPlayer.achievements.Get(achieveId);
         }
 
-        public void A(Achievement achieveData)
+        public void setAchievement(Achievement achieveData)
         {
             this.myCurrentPlayer.achievements.Put(achieveData.GetAchievementId(), achieveData);
         }
@@ -221,19 +221,19 @@ namespace App.Config
         /// <summary>
         /// Whether the achievement is completed.
         /// </summary>
-        public bool c(int achieveId)
+        public bool isAchievementCompleted(int achieveId)
         {
-            Achievement achieveData = this.C(achieveId);
+            Achievement achieveData = this.getAchievement(achieveId);
             return achieveData != null && achieveData.GetIsCompleted();
         }
 
-        public void A(int achieveId, bool completed)
+        public void setAchievementCompleted(int achieveId, bool completed)
         {
-            if (this.C(achieveId) == null)
+            if (this.getAchievement(achieveId) == null)
             {
-                this.A(new Achievement(achieveId));
+                this.setAchievement(new Achievement(achieveId));
             }
-            this.C(achieveId).SetIsCompleted(completed);
+            this.getAchievement(achieveId).SetIsCompleted(completed);
         }
     }
 }

@@ -123,7 +123,7 @@ namespace ni.game.achievements {
 		/// </summary>
 		public void checkForCompletion()
 		{
-			Achievement achieveData = GameServices.userProfile.C(getId());
+			Achievement achieveData = GameServices.userProfile.getAchievement(getId());
 
 			// No stored progress means nothing has been collected yet.
 			if (achieveData == null)
@@ -146,7 +146,7 @@ namespace ni.game.achievements {
 
 		public bool isCompleted()
 		{
-			return GameServices.userProfile.c(myId);
+			return GameServices.userProfile.isAchievementCompleted(myId);
 		}
 	}
 }

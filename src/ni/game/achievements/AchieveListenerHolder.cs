@@ -49,7 +49,7 @@ namespace ni.game.achievements {
 				return; 
 			}
 			
-			Achievement achieveData = GameServices.userProfile.C(myAchieve.getId());
+			Achievement achieveData = GameServices.userProfile.getAchievement(myAchieve.getId());
 			
 			if (achieveData == null)
 			{
@@ -69,7 +69,7 @@ namespace ni.game.achievements {
 		private Achievement initializeAchieveDataContainer(int achieveId)
 		{
 			Achievement achieveData = new Achievement(achieveId);
-			GameServices.userProfile.A(achieveData);
+			GameServices.userProfile.setAchievement(achieveData);
 
 			return achieveData;
 		}

@@ -30,7 +30,7 @@ namespace ni.game.achievements {
 				return _showAchievesQueue.Dequeue();
 			}
 			
-			GameServices.B(l.error)?.A("red", "Queue to show is empty!");
+			GameServices.getLogger(LogLevel.error)?.log("red", "Queue to show is empty!");
 			return null;
 		}
 
@@ -79,7 +79,7 @@ namespace ni.game.achievements {
 			// getAchievements keep the old list.
 			_achievements = new OrderedMap<int, Achieve>(false, "");
 
-			if (AppConfig.k())
+			if (AppConfig.isAchievementsOn())
 			{
 				JsonSerializer serializer = JsonSerializer.create(_strConfigAchievements, true);
 
@@ -144,7 +144,7 @@ namespace ni.game.achievements {
 		/// </summary>
 		public static void setAchieveCompleted(Achieve achieve, bool isCompleted)
 		{
-			GameServices.userProfile.A(achieve.getId(), isCompleted);
+			GameServices.userProfile.setAchievementCompleted(achieve.getId(), isCompleted);
 
 			if (isCompleted)
 			{
@@ -168,7 +168,7 @@ namespace ni.game.achievements {
 
 		public static float getCollectedVarValueForAchieve(int achieveId, Str varName)
 		{
-			Achievement dataContainer = GameServices.userProfile.C(achieveId);
+			Achievement dataContainer = GameServices.userProfile.getAchievement(achieveId);
 
 			if (dataContainer == null)
 			{
