@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Support;
 
 namespace Core {
@@ -8,69 +9,69 @@ namespace Core {
 	/// </summary>
 	public class DelayedOperations
 	{
-		private o myDelayed;
+		private DelayedOperationsOwner myDelayed;
 		private OperationPool myOperationPool = new OperationPool();
-		private global::C.ta<PendingOperation> myOperations = new global::C.ta<PendingOperation>(8);
+		private List<PendingOperation> myOperations = new List<PendingOperation>(8);
 
-		public DelayedOperations(o owner)
+		public DelayedOperations(DelayedOperationsOwner owner)
 		{
 			myDelayed = owner;
 		}
 
 		public void AddEntity(EntityBase entity)
 		{
-			if (myDelayed.A())
+			if (myDelayed.IsDelayed())
 			{
 				PendingOperation operation = (PendingOperation)myOperationPool.allocPooledObject();
 				operation.SetAdd(entity);
-				myOperations.b(operation);
+				myOperations.Add(operation);
 			}
 			else
 			{
-				entity.F();
+				entity.AddToEngine();
 			}
 		}
 
 		public void RemoveEntity(EntityBase entity)
 		{
-			if (myDelayed.A())
+			if (myDelayed.IsDelayed())
 			{
 				PendingOperation operation = (PendingOperation)myOperationPool.allocPooledObject();
 				operation.SetRemove(entity);
-				myOperations.b(operation);
+				myOperations.Add(operation);
 			}
 			else
 			{
-				entity.f();
+				entity.RemoveFromEngine();
 			}
 		}
 
 		public bool HasPendingOperations()
 		{
-			return myOperations.A() > 0;
+			return myOperations.Count > 0;
 		}
 
 		public void ProcessOperations()
 		{
 			// The count is read on each pass, so operations queued during processing also run in
 			// this pass.
-			for (int i = 0; i < myOperations.A(); i++)
+			for (int i = 0; i < myOperations.Count; i++)
 			{
-				PendingOperation operation = myOperations.a(i);
+				PendingOperation operation = myOperations[i];
 				switch (operation.type)
 				{
 					case PendingOperation.Type.Add:
-						operation.entity.F();
+						operation.entity.AddToEngine();
 						break;
 					case PendingOperation.Type.Remove:
-						operation.entity.f();
+						operation.entity.RemoveFromEngine();
 						break;
 				}
 				// Each operation goes back to the pool after it runs; the list is emptied only at
 				// the end.
 				myOperationPool.dispose(operation);
 			}
-			myOperations.b();
+			myOperations.Clear();
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace Core
 	/// Holds the entities and updates them each frame. While it updates, adds and removes wait in
 	/// its DelayedOperations and run once the pass is over.
 	/// </summary>
-	public class EntityEngine : o
+	public class EntityEngine : DelayedOperationsOwner
 	{
 		private readonly List<EntityBase> myEntities = new List<EntityBase>();
 		private readonly DelayedOperations myOperations;
@@ -18,7 +18,7 @@ namespace Core
 			myOperations = new DelayedOperations(this);
 		}
 
-		public override bool A()
+		public override bool IsDelayed()
 		{
 			return myIsUpdating;
 		}
