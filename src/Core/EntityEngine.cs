@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using E;
+using Components;
 
 namespace Core
 {

@@ -37,9 +37,8 @@ using App.Config;
 using Events;
 using Core;
 using Support;
-using C;
-using E;
-using b;
+using Collections;
+using Components;
 
 namespace hermes
 {

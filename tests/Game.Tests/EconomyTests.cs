@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Config;
-using E;
+using Components;
 using Events;
 using hermes;
 using hermes.logic;

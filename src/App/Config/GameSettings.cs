@@ -1,5 +1,5 @@
 using System;
-using C;
+using Collections;
 using ni.serialization;
 using ni.utils.json;
 
@@ -159,171 +159,171 @@ namespace App.Config
         public static void LoadAll()
         {
 			_booster_productionspeed_amulet = getFloatAttr("booster_productionspeed_amulet");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_productionspeed_amulet"), _booster_productionspeed_amulet);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_productionspeed_amulet"), _booster_productionspeed_amulet);
 
 			_boosterInfoPopupLifetime = getIntAttr("boosterInfoPopupLifetime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterInfoPopupLifetime"), _boosterInfoPopupLifetime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterInfoPopupLifetime"), _boosterInfoPopupLifetime);
 
 			_LevelCompletedEventDelay = getIntAttr("LevelCompletedEventDelay");
-			_intHashMap.a(ni.utils.str.Str.create("LevelCompletedEventDelay"), _LevelCompletedEventDelay);
+			_intHashMap.put(ni.utils.str.Str.create("LevelCompletedEventDelay"), _LevelCompletedEventDelay);
 
 			_boosterWoodAmuletTime = getIntAttr("boosterWoodAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterWoodAmuletTime"), _boosterWoodAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterWoodAmuletTime"), _boosterWoodAmuletTime);
 
 			_OlympicVillageItemMaxLevel = getIntAttr("OlympicVillageItemMaxLevel");
-			_intHashMap.a(ni.utils.str.Str.create("OlympicVillageItemMaxLevel"), _OlympicVillageItemMaxLevel);
+			_intHashMap.put(ni.utils.str.Str.create("OlympicVillageItemMaxLevel"), _OlympicVillageItemMaxLevel);
 
 			// Null when the key is missing, so GetComment can return null.
 			_comment = getStrAttr("comment");
-			_strHashMap.a(ni.utils.str.Str.create("comment"), _comment);
+			_strHashMap.put(ni.utils.str.Str.create("comment"), _comment);
 
 			_boosterWorkerAddAmuletTime = getIntAttr("boosterWorkerAddAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterWorkerAddAmuletTime"), _boosterWorkerAddAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterWorkerAddAmuletTime"), _boosterWorkerAddAmuletTime);
 
 			_WorkerIdleTimeAfterJob = getIntAttr("WorkerIdleTimeAfterJob");
-			_intHashMap.a(ni.utils.str.Str.create("WorkerIdleTimeAfterJob"), _WorkerIdleTimeAfterJob);
+			_intHashMap.put(ni.utils.str.Str.create("WorkerIdleTimeAfterJob"), _WorkerIdleTimeAfterJob);
 
 			_achieveTooltipOffsetY = getIntAttr("achieveTooltipOffsetY");
-			_intHashMap.a(ni.utils.str.Str.create("achieveTooltipOffsetY"), _achieveTooltipOffsetY);
+			_intHashMap.put(ni.utils.str.Str.create("achieveTooltipOffsetY"), _achieveTooltipOffsetY);
 
 			_booster_worker_jobspeed = getFloatAttr("booster_worker_jobspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_worker_jobspeed"), _booster_worker_jobspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_worker_jobspeed"), _booster_worker_jobspeed);
 
 			_mapInfoPopupOffsetY = getIntAttr("mapInfoPopupOffsetY");
-			_intHashMap.a(ni.utils.str.Str.create("mapInfoPopupOffsetY"), _mapInfoPopupOffsetY);
+			_intHashMap.put(ni.utils.str.Str.create("mapInfoPopupOffsetY"), _mapInfoPopupOffsetY);
 
 			_boosterWorkerJobspeedAmuletTime = getIntAttr("boosterWorkerJobspeedAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterWorkerJobspeedAmuletTime"), _boosterWorkerJobspeedAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterWorkerJobspeedAmuletTime"), _boosterWorkerJobspeedAmuletTime);
 
 			_booster_productionspeed = getFloatAttr("booster_productionspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_productionspeed"), _booster_productionspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_productionspeed"), _booster_productionspeed);
 
 			_boosterProductionspeedAmuletTime = getIntAttr("boosterProductionspeedAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterProductionspeedAmuletTime"), _boosterProductionspeedAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterProductionspeedAmuletTime"), _boosterProductionspeedAmuletTime);
 
 			_OlympicVillageAvailableFromLevel = getIntAttr("OlympicVillageAvailableFromLevel");
-			_intHashMap.a(ni.utils.str.Str.create("OlympicVillageAvailableFromLevel"), _OlympicVillageAvailableFromLevel);
+			_intHashMap.put(ni.utils.str.Str.create("OlympicVillageAvailableFromLevel"), _OlympicVillageAvailableFromLevel);
 
 			_boosterGatherAmuletTime = getIntAttr("boosterGatherAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterGatherAmuletTime"), _boosterGatherAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterGatherAmuletTime"), _boosterGatherAmuletTime);
 
 			_OlympicVillageItemsAmount = getIntAttr("OlympicVillageItemsAmount");
-			_intHashMap.a(ni.utils.str.Str.create("OlympicVillageItemsAmount"), _OlympicVillageItemsAmount);
+			_intHashMap.put(ni.utils.str.Str.create("OlympicVillageItemsAmount"), _OlympicVillageItemsAmount);
 
 			_TimeoutBuildingIncome = getIntAttr("TimeoutBuildingIncome");
-			_intHashMap.a(ni.utils.str.Str.create("TimeoutBuildingIncome"), _TimeoutBuildingIncome);
+			_intHashMap.put(ni.utils.str.Str.create("TimeoutBuildingIncome"), _TimeoutBuildingIncome);
 
 			_booster_worker_add_amulet = getIntAttr("booster_worker_add_amulet");
-			_intHashMap.a(ni.utils.str.Str.create("booster_worker_add_amulet"), _booster_worker_add_amulet);
+			_intHashMap.put(ni.utils.str.Str.create("booster_worker_add_amulet"), _booster_worker_add_amulet);
 
 			// The only boolean setting. A value other than true or false, in any letter case,
 			// makes bool.Parse throw here.
 			_ShowLevelGuides = getBooleanAttr("ShowLevelGuides");
-			_boolHashMap.a(ni.utils.str.Str.create("ShowLevelGuides"), _ShowLevelGuides);
+			_boolHashMap.put(ni.utils.str.Str.create("ShowLevelGuides"), _ShowLevelGuides);
 
 			_booster_worker_add = getIntAttr("booster_worker_add");
-			_intHashMap.a(ni.utils.str.Str.create("booster_worker_add"), _booster_worker_add);
+			_intHashMap.put(ni.utils.str.Str.create("booster_worker_add"), _booster_worker_add);
 
 			_booster_runspeed = getFloatAttr("booster_runspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_runspeed"), _booster_runspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_runspeed"), _booster_runspeed);
 
 			_booster_vehicle_runspeed = getFloatAttr("booster_vehicle_runspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_vehicle_runspeed"), _booster_vehicle_runspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_vehicle_runspeed"), _booster_vehicle_runspeed);
 
 			_maxWorkerIconsToShow = getIntAttr("maxWorkerIconsToShow");
-			_intHashMap.a(ni.utils.str.Str.create("maxWorkerIconsToShow"), _maxWorkerIconsToShow);
+			_intHashMap.put(ni.utils.str.Str.create("maxWorkerIconsToShow"), _maxWorkerIconsToShow);
 
 			_mapInfoPopupHideTimeout = getIntAttr("mapInfoPopupHideTimeout");
-			_intHashMap.a(ni.utils.str.Str.create("mapInfoPopupHideTimeout"), _mapInfoPopupHideTimeout);
+			_intHashMap.put(ni.utils.str.Str.create("mapInfoPopupHideTimeout"), _mapInfoPopupHideTimeout);
 
 			_booster_runspeed_amulet = getFloatAttr("booster_runspeed_amulet");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_runspeed_amulet"), _booster_runspeed_amulet);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_runspeed_amulet"), _booster_runspeed_amulet);
 
 			_WorkerSpeed = getFloatAttr("WorkerSpeed");
-			_floatHashMap.a(ni.utils.str.Str.create("WorkerSpeed"), _WorkerSpeed);
+			_floatHashMap.put(ni.utils.str.Str.create("WorkerSpeed"), _WorkerSpeed);
 
 			_ZeusSpeed = getFloatAttr("ZeusSpeed");
-			_floatHashMap.a(ni.utils.str.Str.create("ZeusSpeed"), _ZeusSpeed);
+			_floatHashMap.put(ni.utils.str.Str.create("ZeusSpeed"), _ZeusSpeed);
 
 			_NiobaSpeed = getFloatAttr("NiobaSpeed");
-			_floatHashMap.a(ni.utils.str.Str.create("NiobaSpeed"), _NiobaSpeed);
+			_floatHashMap.put(ni.utils.str.Str.create("NiobaSpeed"), _NiobaSpeed);
 
 			// Read with getIntAttr, so it lands in the int store.
 			_booster_helicopter_runspeed = getIntAttr("booster_helicopter_runspeed");
-			_intHashMap.a(ni.utils.str.Str.create("booster_helicopter_runspeed"), _booster_helicopter_runspeed);
+			_intHashMap.put(ni.utils.str.Str.create("booster_helicopter_runspeed"), _booster_helicopter_runspeed);
 
 			_booster_boat_jobspeed = getFloatAttr("booster_boat_jobspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_boat_jobspeed"), _booster_boat_jobspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_boat_jobspeed"), _booster_boat_jobspeed);
 
 			_booster_boat_runspeed = getFloatAttr("booster_boat_runspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_boat_runspeed"), _booster_boat_runspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_boat_runspeed"), _booster_boat_runspeed);
 
 			_booster_worker_jobspeed_amulet = getFloatAttr("booster_worker_jobspeed_amulet");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_worker_jobspeed_amulet"), _booster_worker_jobspeed_amulet);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_worker_jobspeed_amulet"), _booster_worker_jobspeed_amulet);
 
 			_NewbieMode3StarsExtraTime = getIntAttr("NewbieMode3StarsExtraTime");
-			_intHashMap.a(ni.utils.str.Str.create("NewbieMode3StarsExtraTime"), _NewbieMode3StarsExtraTime);
+			_intHashMap.put(ni.utils.str.Str.create("NewbieMode3StarsExtraTime"), _NewbieMode3StarsExtraTime);
 
 			_boosterHorizontalProgressbarTime = getIntAttr("boosterHorizontalProgressbarTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterHorizontalProgressbarTime"), _boosterHorizontalProgressbarTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterHorizontalProgressbarTime"), _boosterHorizontalProgressbarTime);
 
 			_boosterVerticalProgressbarTime = getIntAttr("boosterVerticalProgressbarTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterVerticalProgressbarTime"), _boosterVerticalProgressbarTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterVerticalProgressbarTime"), _boosterVerticalProgressbarTime);
 
 			_boosterWorkerRunspeedAmuletTime = getIntAttr("boosterWorkerRunspeedAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterWorkerRunspeedAmuletTime"), _boosterWorkerRunspeedAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterWorkerRunspeedAmuletTime"), _boosterWorkerRunspeedAmuletTime);
 
 			_booster_jobspeed_amulet = getFloatAttr("booster_jobspeed_amulet");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_jobspeed_amulet"), _booster_jobspeed_amulet);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_jobspeed_amulet"), _booster_jobspeed_amulet);
 
 			_boostersCount = getIntAttr("boostersCount");
-			_intHashMap.a(ni.utils.str.Str.create("boostersCount"), _boostersCount);
+			_intHashMap.put(ni.utils.str.Str.create("boostersCount"), _boostersCount);
 
 			_mapInfoPopupShowTimeout = getIntAttr("mapInfoPopupShowTimeout");
-			_intHashMap.a(ni.utils.str.Str.create("mapInfoPopupShowTimeout"), _mapInfoPopupShowTimeout);
+			_intHashMap.put(ni.utils.str.Str.create("mapInfoPopupShowTimeout"), _mapInfoPopupShowTimeout);
 
 			_boosterJobspeedAmuletTime = getIntAttr("boosterJobspeedAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterJobspeedAmuletTime"), _boosterJobspeedAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterJobspeedAmuletTime"), _boosterJobspeedAmuletTime);
 
 			_boosterStoneAmuletTime = getIntAttr("boosterStoneAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterStoneAmuletTime"), _boosterStoneAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterStoneAmuletTime"), _boosterStoneAmuletTime);
 
 			_booster_helicopter_jobspeed = getFloatAttr("booster_helicopter_jobspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_helicopter_jobspeed"), _booster_helicopter_jobspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_helicopter_jobspeed"), _booster_helicopter_jobspeed);
 
 			_booster_vehicle_jobspeed = getFloatAttr("booster_vehicle_jobspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_vehicle_jobspeed"), _booster_vehicle_jobspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_vehicle_jobspeed"), _booster_vehicle_jobspeed);
 
 			_boosterRunspeedAmuletTime = getIntAttr("boosterRunspeedAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterRunspeedAmuletTime"), _boosterRunspeedAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterRunspeedAmuletTime"), _boosterRunspeedAmuletTime);
 
 			_timeToShowAchieveFoundPopup = getIntAttr("timeToShowAchieveFoundPopup");
-			_intHashMap.a(ni.utils.str.Str.create("timeToShowAchieveFoundPopup"), _timeToShowAchieveFoundPopup);
+			_intHashMap.put(ni.utils.str.Str.create("timeToShowAchieveFoundPopup"), _timeToShowAchieveFoundPopup);
 
 			_CharacterSpeed = getFloatAttr("CharacterSpeed");
-			_floatHashMap.a(ni.utils.str.Str.create("CharacterSpeed"), _CharacterSpeed);
+			_floatHashMap.put(ni.utils.str.Str.create("CharacterSpeed"), _CharacterSpeed);
 
 			_booster_jobspeed = getFloatAttr("booster_jobspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_jobspeed"), _booster_jobspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_jobspeed"), _booster_jobspeed);
 
 			_timeToBlinkCraftButton = getIntAttr("timeToBlinkCraftButton");
-			_intHashMap.a(ni.utils.str.Str.create("timeToBlinkCraftButton"), _timeToBlinkCraftButton);
+			_intHashMap.put(ni.utils.str.Str.create("timeToBlinkCraftButton"), _timeToBlinkCraftButton);
 
 			// Null when the key is missing, so GetWorkerMAName can return null.
 			_WorkerMAName = getStrAttr("WorkerMAName");
-			_strHashMap.a(ni.utils.str.Str.create("WorkerMAName"), _WorkerMAName);
+			_strHashMap.put(ni.utils.str.Str.create("WorkerMAName"), _WorkerMAName);
 
 			_booster_worker_runspeed_amulet = getFloatAttr("booster_worker_runspeed_amulet");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_worker_runspeed_amulet"), _booster_worker_runspeed_amulet);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_worker_runspeed_amulet"), _booster_worker_runspeed_amulet);
 
 			_boosterLevelupAmuletTime = getIntAttr("boosterLevelupAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterLevelupAmuletTime"), _boosterLevelupAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterLevelupAmuletTime"), _boosterLevelupAmuletTime);
 
 			_booster_worker_runspeed = getFloatAttr("booster_worker_runspeed");
-			_floatHashMap.a(ni.utils.str.Str.create("booster_worker_runspeed"), _booster_worker_runspeed);
+			_floatHashMap.put(ni.utils.str.Str.create("booster_worker_runspeed"), _booster_worker_runspeed);
 
 			_boosterProduceAmuletTime = getIntAttr("boosterProduceAmuletTime");
-			_intHashMap.a(ni.utils.str.Str.create("boosterProduceAmuletTime"), _boosterProduceAmuletTime);
+			_intHashMap.put(ni.utils.str.Str.create("boosterProduceAmuletTime"), _boosterProduceAmuletTime);
 		}
 
 
@@ -573,7 +573,7 @@ namespace App.Config
 		}
 
 		public static int FindInt(ni.utils.str.Str attrName){
-			return _intHashMap.B(attrName);
+			return _intHashMap.at(attrName);
 		}
 
 		/// <summary>
@@ -584,7 +584,7 @@ namespace App.Config
 		}
 
 		public static float FindFloat(ni.utils.str.Str attrName){
-			return _floatHashMap.B(attrName);
+			return _floatHashMap.at(attrName);
 		}
 
 		/// <summary>
@@ -595,7 +595,7 @@ namespace App.Config
 		}
 
 		public static bool FindBool(ni.utils.str.Str attrName){
-			return _boolHashMap.B(attrName);
+			return _boolHashMap.at(attrName);
 		}
 
 		/// <summary>
@@ -607,7 +607,7 @@ namespace App.Config
 		}
 
 		public static ni.utils.str.Str FindString(ni.utils.str.Str attrName){
-			return _strHashMap.B(attrName);
+			return _strHashMap.at(attrName);
 		}
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Config;
-using b;
 using ni.game.based;
 using ni.serialization;
 using ni.utils.str;
@@ -70,10 +69,7 @@ namespace hermes.logic
             return myItems[dealName];
         }
     }
-}
 
-namespace b
-{
     /// <summary>
     /// A shop deal: its modifiers multiply gameplay coefficients of a kind for a role.
     /// </summary>

@@ -273,7 +273,7 @@ namespace hermes.ui
         }
 
         //======================================================================
-        protected override void onChangeScreenSize(c.ScreenSizeChangedEvent evt)
+        protected override void onChangeScreenSize(Events.ScreenSizeChangedEvent evt)
         {
             base.onChangeScreenSize(evt);
             setSkipButtonPosition();

@@ -17,7 +17,7 @@ namespace hermes.ui
     public class HermesLevelInfoPopup : LevelInfoPopup
     {
         //======================================================================
-        protected override bool fillBasicResourceProvidesLine(E.GameObjectDescriptorComponent gameObjectDescriptorComponent, int filledLines)
+        protected override bool fillBasicResourceProvidesLine(Components.GameObjectDescriptorComponent gameObjectDescriptorComponent, int filledLines)
         {
             bool res = false;
 

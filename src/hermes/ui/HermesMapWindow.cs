@@ -387,15 +387,15 @@ namespace hermes.ui
                         {
                             var e = EELevelObject.createEntityForAnimator(str_highlightName,
                                 SystemStrings.str_idle0, null, SequenceSwitchType.Normal);
-                            e.get<E.AnimatorComponent>(E.AnimatorComponent.index).setLooped(false);
+                            e.get<Components.AnimatorComponent>(Components.AnimatorComponent.index).setLooped(false);
 
                             var bTransformComponent = b.TransformDataComponent;
-                            var transformComponent = e.get<E.TransformDataComponent>(E.TransformDataComponent.index);
+                            var transformComponent = e.get<Components.TransformDataComponent>(Components.TransformDataComponent.index);
                             myBackMap.addChild(transformComponent.getTransform(),
                                 new Vector3(bTransformComponent.x - 0.02f, bTransformComponent.y - 0.45f,
                                     bTransformComponent.z + 0.001f));
 
-                            e.get<E.TransformDataComponent>(E.TransformDataComponent.index).setScale(1.2f, 1.2f);
+                            e.get<Components.TransformDataComponent>(Components.TransformDataComponent.index).setScale(1.2f, 1.2f);
                         }, "highlight button", false, 0);
                 }
                 else if (levelNum > myFirstNotPassedLevel)
@@ -457,7 +457,7 @@ namespace hermes.ui
             HermesUIHelper.setLogoPosition(getLogo());
         }
 
-        protected override void onChangeScreenSize(c.ScreenSizeChangedEvent evt)
+        protected override void onChangeScreenSize(Events.ScreenSizeChangedEvent evt)
         {
             base.onChangeScreenSize(evt);
             myFaithInGodsPanel.setPosition();

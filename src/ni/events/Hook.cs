@@ -16,7 +16,7 @@ namespace ni.events
 	public class Hook
 	{
 		private List<HookHandler> myDestroyHandlers = new List<HookHandler>();
-		private C.KeyedStore<Str, HookHandler> myDestroyHandlersMap = new C.KeyedStore<Str, HookHandler>();
+		private Collections.KeyedStore<Str, HookHandler> myDestroyHandlersMap = new Collections.KeyedStore<Str, HookHandler>();
 
 		public void addHandler(HookHandler destroyHandler, Str key = null)
 		{
@@ -25,18 +25,18 @@ namespace ni.events
 			
 			if (key != null)
 			{
-				myDestroyHandlersMap.a(key, destroyHandler);
+				myDestroyHandlersMap.put(key, destroyHandler);
 			}
 		}
 
 		public HookHandler getHandlerAndRemove(Str key)
 		{
-			HookHandler handler = myDestroyHandlersMap.B(key);
+			HookHandler handler = myDestroyHandlersMap.at(key);
 			
 			if (handler != null)
 			{
 				removeHandler(handler);
-				myDestroyHandlersMap.b(key);
+				myDestroyHandlersMap.remove(key);
 			}
 			
 			return handler;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using E;
+using Components;
 using ni.game.based;
 using ni.ui.controls;
 using ni.utils.str;

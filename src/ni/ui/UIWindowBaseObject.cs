@@ -43,7 +43,7 @@ namespace ni.ui
 		protected override void onCreated()
 		{
 			base.onCreated();
-			listenEvents<c.ScreenSizeChangedEvent>(onChangeScreenSize);
+			listenEvents<Events.ScreenSizeChangedEvent>(onChangeScreenSize);
 			ni.game.based.ui.NIButtonBase close = getChildByName<ni.game.based.ui.NIButtonBase>("Close_btn");
 			if (close != null)
 			{
@@ -51,7 +51,7 @@ namespace ni.ui
 			}
 		}
 
-		protected virtual void onChangeScreenSize(c.ScreenSizeChangedEvent evt)
+		protected virtual void onChangeScreenSize(Events.ScreenSizeChangedEvent evt)
 		{
 		}
 

@@ -8,7 +8,7 @@ namespace ni.game.achievements {
 	/// Watches one variable's increment counter and records the best value for one achievement per
 	/// level. The listener is removed when the holder is destroyed.
 	/// </summary>
-	public class AchieveListenerHolder : d.h
+	public class AchieveListenerHolder : Destroyable
 	{
 		private readonly Achieve myAchieve;
 		private readonly Str myVarName;

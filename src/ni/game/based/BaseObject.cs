@@ -14,7 +14,7 @@ namespace ni.game.based
 	{
 		private readonly Hook myDestroyHandlers = new Hook();
 		private bool myIsAlive = true;
-		private E.TransformDataComponent myTransformDataComponent;
+		private Components.TransformDataComponent myTransformDataComponent;
 
 		public RendererHolder rendererHolder;
 
@@ -23,13 +23,13 @@ namespace ni.game.based
 			get { return transform; }
 		}
 
-		public E.TransformDataComponent TransformDataComponent
+		public Components.TransformDataComponent TransformDataComponent
 		{
 			get
 			{
 				if (myTransformDataComponent == null)
 				{
-					myTransformDataComponent = new E.TransformDataComponent(transform);
+					myTransformDataComponent = new Components.TransformDataComponent(transform);
 				}
 				return myTransformDataComponent;
 			}

@@ -1,5 +1,5 @@
 using App.Config;
-using E;
+using Components;
 using ni.animation.mesh;
 using ni.game.based;
 using ni.serialization;

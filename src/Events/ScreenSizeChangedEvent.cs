@@ -1,6 +1,6 @@
 using ni.events;
 
-namespace c
+namespace Events
 {
 	/// <summary>
 	/// The screen's size changed.

@@ -2,7 +2,7 @@ using System;
 using Support;
 using UnityEngine;
 
-namespace E
+namespace Components
 {
 	/// <summary>
 	/// A component made by the entity engine, with the index it is kept under on an entity.

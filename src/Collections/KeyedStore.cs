@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 
-namespace C
+namespace Collections
 {
 	/// <summary>
 	/// A map kept in insertion order; enumerating it yields its entries. A missing key reads as
@@ -18,7 +18,7 @@ namespace C
 		private readonly List<Entry> myEntries = new List<Entry>();
 		private readonly Dictionary<K, Entry> myMap = new Dictionary<K, Entry>();
 
-		public void a(K key, V value)
+		public void put(K key, V value)
 		{
 			Entry entry;
 			if (myMap.TryGetValue(key, out entry))
@@ -33,26 +33,16 @@ namespace C
 
 		public void atPut(K key, V value)
 		{
-			a(key, value);
+			put(key, value);
 		}
 
-		public void put(K key, V value)
-		{
-			a(key, value);
-		}
-
-		public V B(K key)
+		public V at(K key)
 		{
 			Entry entry;
 			return myMap.TryGetValue(key, out entry) ? entry.Value : default(V);
 		}
 
-		public V at(K key)
-		{
-			return B(key);
-		}
-
-		public void b(K key)
+		public void remove(K key)
 		{
 			Entry entry;
 			if (myMap.TryGetValue(key, out entry))

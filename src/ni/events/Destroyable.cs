@@ -1,16 +1,15 @@
-using ni.events;
 using ni.utils.str;
 
-namespace d
+namespace ni.events
 {
 	/// <summary>
 	/// Holds handlers that run when it is destroyed.
 	/// </summary>
-	public class h
+	public class Destroyable
 	{
 		private readonly Hook myHook = new Hook();
 
-		public h(object arg)
+		public Destroyable(object arg)
 		{
 		}
 
