@@ -392,7 +392,7 @@ namespace hermes
             }
 
             myAchieveFoundTooltip = GameServices.windowManager.openWindow<AchieveFoundWindow>(str_DataWindows_AchieveFound, WindowType.SystemTopNoModal, null, false);
-            myAchieveFoundTooltip.myPositionOffset =  new Vector3(0.29f, (float)GameSettings.GetAchieveTooltipOffsetY(), -1f);
+            myAchieveFoundTooltip.myPositionOffset =  new Vector3(0.29f, GameSettings.GetAchieveTooltipOffsetY(), -1f);
             myAchieveFoundTooltip.hideNow();
             GameServices.registerPersistentObject(myAchieveFoundTooltip);
 
@@ -489,7 +489,7 @@ namespace hermes
                                     GameServices.logicManager.setVariableValue(HermesStrings.str_lastShopPoints, levelStars - savedStars);
                                 }
 
-                                int currentAmount = (int)TypeConvert.asInt(GameServices.logicManager.getVariable(HermesStrings.str_faithingods).getValue());
+                                int currentAmount = TypeConvert.asInt(GameServices.logicManager.getVariable(HermesStrings.str_faithingods).getValue());
                                 int savedAmount = GameServices.userProfile.getIntValue(gameplayMode + "_FAITH_IN_GODS_" + i.ToString());
                                 // Faith is credited as the difference from the amount saved for
                                 // this level, plus a one-off star bonus, so replays add only what
@@ -898,7 +898,7 @@ namespace hermes
                         GameServices.jobProcessor.processAfterTimeout(0, delegate
                         {
                             tryToChangePlayer(GameServices.userProfile.getPlayerName(), onPlayerChangedFirstTime);
-                            ((MainMenuWindow)(object)windowObject).setUserName(GameServices.userProfile.getUserName());
+                            ((MainMenuWindow)windowObject).setUserName(GameServices.userProfile.getUserName());
                         }, "SetOrCreatePlayerJob");
                     });
                     return;
@@ -906,7 +906,7 @@ namespace hermes
             }
 
             tryToChangePlayer(GameServices.userProfile.getPlayerName(), onPlayerChangedFirstTime);
-            ((MainMenuWindow)(object)windowObject).setUserName(GameServices.userProfile.getUserName());
+            ((MainMenuWindow)windowObject).setUserName(GameServices.userProfile.getUserName());
             loadCameraFilterIfNecessary();
         }
 
@@ -962,7 +962,7 @@ namespace hermes
 
         private void onBindFeature(EntityBase entity, FeatureBase feature)
         {
-            GameObjectDescriptor entityEx = (GameObjectDescriptor)(object)entity;
+            GameObjectDescriptor entityEx = (GameObjectDescriptor)entity;
             Str featureName = feature.getName();
             if (featureName == SystemStrings.str_autoproduction || featureName == SystemStrings.str_itemProduction)
             {

@@ -172,7 +172,7 @@ namespace hermes.ui
             {
                 if (child.name.StartsWith("PlayLevelButton"))
                 {
-                    setLevelButtonState((NIButtonMesh)child);
+                    setLevelButtonState(child);
                 }
 
                 return true;
