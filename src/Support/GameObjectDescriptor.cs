@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Core;
 using Components;
+using Core;
 using ni.game.based;
 using ni.game.logic.features;
 using ni.serialization;
